@@ -193,11 +193,11 @@ public class main_data : MonoBehaviour
         // Assumes both arrays hold at least 10 entries. save_data_trans copies exactly 10 entries.
         for (int i = 0; i < 10; i++)
         {
-            save_data.Treasure_Box_bool[i] = false;
+            save_data.Treasure_Box_bool[i] = true;
         }
         for (int i = 0; i < 10; i++)
         {
-            save_data.lever_bool[i] = false;
+            save_data.lever_bool[i] = true;
         }
 
         string jdata = "savedata_" + string.Format("{0}", GlobalMember.Global.datanum);
@@ -269,6 +269,7 @@ public class main_data : MonoBehaviour
         // from the JSON.
         JsonUtility.FromJsonOverwrite(loaddata, save_data); //유니티 제이슨 오버라이팅방식  데이터 가져오기 
         save_data_trans();
+        GlobalMember.Global.last_town_num = PlayerPrefs.GetInt("last_town_num_" + string.Format("{0}", GlobalMember.Global.datanum));
     }
 
     void save_data_trans()

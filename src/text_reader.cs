@@ -283,7 +283,7 @@ public class text_reader : MonoBehaviour
                         GlobalMember.Global.balloon_num = 0;
                         // Resets the run to map 0 at a fixed spawn, facing 1, with no keys or
                         // opened doors and 3 potions.
-                        GlobalMember.Global.stage_num = 0;
+                        GlobalMember.Global.stage_num = 5;
                         GlobalMember.Global.map_num = 0;
                         GlobalMember.Global.dorothy_next = new Vector3(-4f, -2.05f, -0.3f);
                         GlobalMember.Global.camera_next = new Vector3(0f, 0f, -10f);

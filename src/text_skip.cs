@@ -43,6 +43,16 @@ public class text_skip : MonoBehaviour
                             _hint_balloon.transform.localPosition = new Vector3(4.2f, 2.71f, 6.5f);
                         }
                     }
+                    else if (name == "accept")
+                    {
+                        // The talk page's accept button starts the sub-quest (NPC 2, 3, 6, 7: slot 0 to 3).
+                        int k = GlobalMember.Global.npc_num < 4 ? GlobalMember.Global.npc_num - 2 : GlobalMember.Global.npc_num - 4;
+                        GlobalMember.Global.dorothyData.sub_q_state[k] = 1;
+                        GlobalMember.Global.dorothyData.sub_q_ing[k] = 0;
+                        _bang_manager.GetComponent<npc_bang>().bang_init();
+                        _quest_manager.GetComponent<quest_manager>().Quest_init();
+                        _GM.GetComponent<GM>().SaveData();
+                    }
                 }
                 else
                 {

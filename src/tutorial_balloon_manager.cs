@@ -19,6 +19,13 @@ public class tutorial_balloon_manager : MonoBehaviour
     {
         balloon_num = GlobalMember.Global.balloon_num;
 
+        // The item balloon opened at talk line 8 was closed: back to the talk, which goes on.
+        if (balloon_num == 2 && old_balloon_num == 2 && !balloon[1].activeSelf)
+        {
+            GlobalMember.Global.balloon_num = 1;
+            balloon[0].transform.GetChild(1).GetChild(0).GetChild(0).gameObject.GetComponent<text_reader>().text_tutorial();
+        }
+
         // Acts only on a change, so nothing is redone while the number holds.
         if (balloon_num != old_balloon_num)
         {

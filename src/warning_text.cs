@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The text is chosen once in Awake. Changing text_num after the first activation does not change
-/// what is shown.
+/// The text is read each time the object is enabled, so text_num must be set before it is shown
+/// (as coupon_warning does).
 /// </summary>
 public class warning_text : MonoBehaviour
 {
@@ -13,7 +13,10 @@ public class warning_text : MonoBehaviour
     private void Awake()
     {
         textmesh = gameObject.GetComponent<TextMesh>();
+    }
 
+    private void OnEnable()
+    {
         textmesh.text = GlobalMember.Global.warning_t[text_num];
 
     }

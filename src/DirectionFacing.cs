@@ -1,0 +1,8 @@
+/// <summary>
+/// Which way the player faces.
+/// </summary>
+public enum DirectionFacing
+{
+    Right,
+    Left
+}

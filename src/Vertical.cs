@@ -1,0 +1,9 @@
+/// <summary>
+/// Vertical input of the player.
+/// </summary>
+public enum Vertical
+{
+    none,
+    Up,
+    Down
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Quest entry of the NPC menu (_select child 5). Its children 0, 1 and 2 are the looks for a quest
+/// on offer, taken and ready to hand in; the one matching the state of Global.npc_num's quest shows.
+/// NPCs without quests show none.
+/// </summary>
+public class quest_state : MonoBehaviour
+{
+    public void quest_state_trans()
+    {
+        int state = -1;
+        switch (GlobalMember.Global.npc_num)
+        {
+            case 1:
+            case 5:
+                state = GlobalMember.Global.dorothyData.main_q_state;
+                break;
+            case 2:
+                state = GlobalMember.Global.dorothyData.sub_q_state[0];
+                break;
+            case 3:
+                state = GlobalMember.Global.dorothyData.sub_q_state[1];
+                break;
+            case 6:
+                state = GlobalMember.Global.dorothyData.sub_q_state[2];
+                break;
+            case 7:
+                state = GlobalMember.Global.dorothyData.sub_q_state[3];
+                break;
+        }
+
+        for (int i = 0; i < 3; i++)
+        {
+            transform.GetChild(i).gameObject.SetActive(i == state);
+        }
+    }
+}

@@ -1,0 +1,71 @@
+// The host's part shared by the tests: a fresh world and fresh globals for each test, and small scene builders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        UnityHost.Reset();
+        ResetGlobals();
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+    }
+
+    static readonly Dictionary<FieldInfo, object> firstValues = typeof(GlobalMember.Global)
+        .GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).ToDictionary(f => f, f => f.GetValue(null));
+
+    /// <summary>Gives every static of Global its first value again: value types as first read, objects made anew.</summary>
+    protected static void ResetGlobals()
+    {
+        foreach (var pair in firstValues)
+        {
+            object v = pair.Value;
+            if (v is Array a) v = Array.CreateInstance(a.GetType().GetElementType(), Enumerable.Range(0, a.Rank).Select(a.GetLength).ToArray());
+            else if (v is StringBuilder) v = new StringBuilder(string.Empty, 20);
+            else if (v != null && !(v is string) && !v.GetType().IsValueType) v = Activator.CreateInstance(v.GetType());
+            pair.Key.SetValue(null, v);
+        }
+    }
+
+    /// <summary>A new active object, optionally under a parent, with the given components added in order.</summary>
+    protected static GameObject Obj(string name, GameObject parent = null, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>An inactive object whose components wake on its first activation.</summary>
+    protected static GameObject Hidden(string name, GameObject parent = null, params Type[] components)
+    {
+        GameObject go = Obj(name, parent);
+        go.SetActive(false);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    protected static GameObject MainCamera()
+    {
+        GameObject cam = Obj("Main Camera", null, typeof(Camera));
+        cam.tag = "MainCamera";
+        return cam;
+    }
+
+    /// <summary>Fills the text tables through the game's own loader, in the given language.</summary>
+    protected static void LoadTables(int language = 0)
+    {
+        GlobalMember.Global.language = language;
+        Obj("Data_load", null, typeof(Data_load));
+    }
+
+    /// <summary>The Gm object (GM and item_data) that loads the slot's character and items.</summary>
+    protected static GameObject Gm() { return Obj("Gm", null, typeof(GM), typeof(item_data)); }
+}
