@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -68,4 +69,39 @@ public abstract class GameTest
 
     /// <summary>The Gm object (GM and item_data) that loads the slot's character and items.</summary>
     protected static GameObject Gm() { return Obj("Gm", null, typeof(GM), typeof(item_data)); }
+
+    /// <summary>An HP or SP bar: background, end cap and the fill (child 3, hp_sp) under a manager.</summary>
+    protected static GameObject Bar(string name)
+    {
+        GameObject manager = Obj(name);
+        Obj("frame", manager); Obj("background", manager); Obj("cap", manager);
+        Obj("fill", manager, typeof(hp_sp));
+        manager.AddComponent<hp_sp_manager>();
+        return manager;
+    }
+
+    /// <summary>Dorothy as a stage holds her: PlayerController with its hitboxes (child 2 the body, which the guard
+    /// hides), foot, pick-up and magnet children, and the HP and SP bars. Tables and the Gm object come first.</summary>
+    protected static GameObject Dorothy(float x = 0)
+    {
+        if (GlobalMember.Global.weapon.Count == 0) LoadTables();
+        if (GameObject.Find("Gm") == null) Gm();
+        GameObject dorothy = Hidden("Dorothy", null, typeof(Rigidbody2D), typeof(SkeletonAnimation));
+        dorothy.layer = 8;
+        dorothy.transform.localPosition = new Vector3(x, 0, 0);
+        GameObject weapon = Obj("Weapon_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_weapon_hitbox));
+        GameObject guard = Obj("Guard_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_guard_hitbox));
+        Obj("Body_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_body_hitbox));
+        Obj("foot", dorothy, typeof(BoxCollider2D), typeof(dorothy_foot));
+        Obj("get", dorothy, typeof(BoxCollider2D), typeof(Dorothy_get));
+        Obj("mag", dorothy, typeof(CircleCollider2D), typeof(Dorothy_mag)).layer = 31;
+        PlayerController pc = dorothy.AddComponent<PlayerController>();
+        pc._weapon_hitbox = weapon;
+        pc._guard_hitbox = guard;
+        pc._hp_bar = Bar("hp_bar_manager").transform.GetChild(3).gameObject;
+        pc._sp_bar = Bar("sp_bar_manager").transform.GetChild(3).gameObject;
+        dorothy.SetActive(true);
+        UnityHost.Step();
+        return dorothy;
+    }
 }
