@@ -2521,6 +2521,7 @@ public class Boss_AI : MonoBehaviour {
 
 
 		HorizontalMotion = 0;
+		MoveSpeed_y = 0;
 		// Slow motion during the death animation. It is undone only by the die_end events in
 		// OnEvent.
 		Time.timeScale = 0.3f;

@@ -123,6 +123,14 @@ public class Dorothy_body_hitbox : MonoBehaviour
                 break;
         }
     }
+    // Poison ground hurts once every 30 physics frames while she stays in it.
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if (other.tag == "poisonland" && --poison_count <= 0)
+        {
+            poisonland_hurt();
+        }
+    }
     /// <summary>
     /// Resets the poison countdown to 30 before applying poisonland damage.
     /// </summary>

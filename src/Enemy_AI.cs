@@ -2020,7 +2020,7 @@ public class Enemy_AI : MonoBehaviour
                 ran = UnityEngine.Random.Range(0, 200);
                 if (GlobalMember.Global.stage_num + 2 > ran)
                 {
-                    if (GlobalMember.Global.myAccessory_int[8] == -1)
+                    if (GlobalMember.Global.myAccessory_int[6] == -1)
                     {
                         item_drop(2, 6);
                     }
@@ -2034,7 +2034,7 @@ public class Enemy_AI : MonoBehaviour
                 ran = UnityEngine.Random.Range(0, 200);
                 if (GlobalMember.Global.stage_num + 10 > ran)
                 {
-                    if (GlobalMember.Global.myAccessory_int[8] == -1)
+                    if (GlobalMember.Global.myAccessory_int[4] == -1)
                     {
 
                         item_drop(2, 4);

@@ -29,9 +29,9 @@ public class PlayerController : MonoBehaviour
     public bool moving_block_bool;
 
     public int ATK;
-    int Def;
+    public int Def;
     public int last_attack;
-    // True during the wait window after a combo step (read by touch_manager's unused swipe).
+    // Read only by touch_manager's unused swipe.
     public bool smash_timingbool;
     public int attack_number;
 
@@ -287,7 +287,6 @@ public class PlayerController : MonoBehaviour
     public void attack(int num)
     {
         StopCoroutine("attack_wait");
-        smash_timingbool = false;
         PlayerState.Instance.State = State.attack;
         PlayerState.Instance.Attack_reserve = Attack_reserve.none;
         last_attack = num;
@@ -319,7 +318,6 @@ public class PlayerController : MonoBehaviour
         else
         {
             PlayerState.Instance.Attack_reserve = Attack_reserve.wait;
-            smash_timingbool = true;
             idle_back();
             StartCoroutine("attack_wait");
         }
@@ -330,7 +328,6 @@ public class PlayerController : MonoBehaviour
     {
         yield return YieldInstructionCache.WaitForSeconds(0.5f);
         PlayerState.Instance.Attack_reserve = Attack_reserve.none;
-        smash_timingbool = false;
     }
 
     public void touch_attack(bool attack_bool)
@@ -436,7 +433,7 @@ public class PlayerController : MonoBehaviour
         int dmg = damage;
         if (!trap)
         {
-            dmg = Mathf.Max(1, damage - Def);
+            dmg = Mathf.Max(Mathf.Min(1, damage), damage - Def);
         }
         hp_down(dmg);
         if (PlayerState.Instance.State != State.die)
@@ -472,7 +469,6 @@ public class PlayerController : MonoBehaviour
         StopCoroutine("attack_wait");
         StopCoroutine("grab_end");
         PlayerState.Instance.Attack_reserve = Attack_reserve.none;
-        smash_timingbool = false;
         _weapon_hitbox.GetComponent<Collider2D>().enabled = false;
         guard_off();
         skeletonAnimation.timeScale = 1;
@@ -640,8 +636,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The hp_sp_manager rule (50 + Health×3, 20 + Stamina; Orcs_serum +20 HP, Stone_of_vitality
-    /// +5 SP, Steel_Heart +9 HP +3 SP) plus the accessory level bonus item_infor shows. full refills.
+    /// The hp_sp_manager rule, so the bar frame and the values agree: 50 + Health×3, 20 + Stamina;
+    /// Orcs_serum +20 HP, Stone_of_vitality +5 SP, Steel_Heart +9 HP +3 SP. full refills.
     /// </summary>
     public void hp_sp_init(bool full)
     {
@@ -649,15 +645,15 @@ public class PlayerController : MonoBehaviour
         MaxSp = 20 + GlobalMember.Global.dorothyData.Stamina;
         if (accessory_level(4) >= 0)
         {
-            MaxHp += 20 + accessory_level(4) * 4;
+            MaxHp += 20;
         }
         if (accessory_level(8) >= 0)
         {
-            MaxSp += 5 + accessory_level(8);
+            MaxSp += 5;
         }
         if (accessory_level(10) >= 0)
         {
-            MaxHp += 9 + accessory_level(10);
+            MaxHp += 9;
             MaxSp += 3;
         }
         _hp_bar.GetComponent<hp_sp>().get_maxhp(MaxHp);

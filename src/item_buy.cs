@@ -59,9 +59,7 @@ public class item_buy : MonoBehaviour
             case 0:
                 if (GlobalMember.Global.myWeapon_int[GlobalMember.Global.item_num] == -1)
                 {
-                    // The check is strictly greater, so a player whose soul exactly equals the
-                    // price gets the shortage warning.
-                    if (GlobalMember.Global.dorothyData.Soul > GlobalMember.Global.weapon[GlobalMember.Global.item_num].Soul)
+                    if (GlobalMember.Global.dorothyData.Soul >= GlobalMember.Global.weapon[GlobalMember.Global.item_num].Soul)
                     {
                         // Maps the slot number to the named field that is serialized; a slot with
                         // no case here is marked owned only in myWeapon_int and is lost on the
@@ -118,8 +116,7 @@ public class item_buy : MonoBehaviour
             case 1:
                 if (GlobalMember.Global.myClothes_int[GlobalMember.Global.item_num] == -1)
                 {
-                    // Same strict comparison as for weapons: equal soul is treated as not enough.
-                    if (GlobalMember.Global.dorothyData.Soul > GlobalMember.Global.clothes[GlobalMember.Global.item_num].Soul)
+                    if (GlobalMember.Global.dorothyData.Soul >= GlobalMember.Global.clothes[GlobalMember.Global.item_num].Soul)
                     {
                         // Slots 0 and 1 are not listed, so buying them here changes only
                         // myClothes_int.
@@ -174,7 +171,7 @@ public class item_buy : MonoBehaviour
             case 2:
                 if (GlobalMember.Global.myAccessory_int[GlobalMember.Global.item_num] == -1)
                 {
-                    if (GlobalMember.Global.dorothyData.Soul > GlobalMember.Global.accessory[GlobalMember.Global.item_num].Soul)
+                    if (GlobalMember.Global.dorothyData.Soul >= GlobalMember.Global.accessory[GlobalMember.Global.item_num].Soul)
                     {
                         // Only slots 5 and 7 update a saved field; slot 12 and every other slot
                         // change only myAccessory_int, which load_data_trans fills for slots 0 to

@@ -17,9 +17,7 @@ public class my_status : MonoBehaviour
                 textmesh.text = string.Format("{0}", pc.ATK);
                 break;
             case "Def":
-                // PlayerController keeps Def private; this is its rule: clothes Def + 2 per level.
-                int clothes = GlobalMember.Global.myEquip.Clothes;
-                textmesh.text = string.Format("{0}", GlobalMember.Global.clothes[clothes].Def + GlobalMember.Global.myClothes_int[clothes] * 2);
+                textmesh.text = string.Format("{0}", pc.Def);
                 break;
             case "Hp":
                 textmesh.text = string.Format("{0:0}/{1:0}", pc.Hp, pc.MaxHp);

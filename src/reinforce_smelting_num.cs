@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class reinforce_smelting_num : MonoBehaviour
 {
-    public int num;
+    int num;
     private TextMesh textmesh;
     private StringBuilder text = new StringBuilder(4);
 

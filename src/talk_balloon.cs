@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Fills the talk balloon for one NPC: its portrait, and then the NPC menu with small talk, a story
-/// talk or the NPC's quest. The text_reader sits at child 1/0/0, as Balloon_state expects.
+/// Fills the talk balloon for one NPC: its portrait, and then the NPC menu with its name and small
+/// talk, a story talk or the NPC's quest. The text_reader sits at child 1/0/0, as Balloon_state expects.
 /// </summary>
 public class talk_balloon : MonoBehaviour
 {
-    public GameObject _illust;
+    public GameObject _illust, _name;
     public Transform _select;
 
     /// <summary>
@@ -16,6 +16,7 @@ public class talk_balloon : MonoBehaviour
     {
         _illust.GetComponent<Illust>().Trans(npc_num);
         _select.localPosition = new Vector3(-2.5f, -3.05f, -0.6f);
+        _name.GetComponent<TextMesh>().text = GlobalMember.Global.npc[npc_num].Name;
         transform.GetChild(1).GetChild(0).GetChild(0).gameObject.GetComponent<text_reader>().Word(npc_num);
     }
 

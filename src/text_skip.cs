@@ -56,8 +56,8 @@ public class text_skip : MonoBehaviour
                 }
                 else
                 {
-                    // Advances first, then counts the press. Sub-quest NPCs at quest_int 1 do
-                    // nothing here except hide the button.
+                    // Advances first, then counts the press. At quest_int 1 a sub-quest NPC's skip
+                    // only hides; its accept button starts the quest above.
                     _text.GetComponent<text_reader>().text_init();
                     _text.GetComponent<text_reader>().quest_int += 1;
                 }

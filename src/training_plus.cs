@@ -133,8 +133,6 @@ public class training_plus : MonoBehaviour
 
     void warning_up()
     {
-        // warning_text reads text_num only in its Awake, so this index takes effect only before
-        // the balloon's first activation.
         _warning_balloon.transform.GetChild(0).gameObject.GetComponent<warning_text>().text_num = 0;
         _warning_balloon.SetActive(true);
     }

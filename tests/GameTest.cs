@@ -80,16 +80,25 @@ public abstract class GameTest
         return manager;
     }
 
-    /// <summary>Dorothy as a stage holds her: PlayerController with its hitboxes (child 2 the body, which the guard
-    /// hides), foot, pick-up and magnet children, and the HP and SP bars. Tables and the Gm object come first.</summary>
+    /// <summary>Dorothy as a stage holds her (tag Player, layer 8, own collider): PlayerController with its hitboxes
+    /// (weapon on layer 25; child 2 the body, which the guard hides), foot, pick-up and magnet children, and the HP
+    /// and SP bars. Tables and the Gm object come first. Unless a test set map_start_bool, she starts a map at x.</summary>
     protected static GameObject Dorothy(float x = 0)
     {
         if (GlobalMember.Global.weapon.Count == 0) LoadTables();
         if (GameObject.Find("Gm") == null) Gm();
         GameObject dorothy = Hidden("Dorothy", null, typeof(Rigidbody2D), typeof(SkeletonAnimation));
         dorothy.layer = 8;
-        dorothy.transform.localPosition = new Vector3(x, 0, 0);
+        dorothy.tag = "Player";
+        dorothy.AddComponent<BoxCollider2D>();
+        if (!GlobalMember.Global.map_start_bool)
+        {
+            GlobalMember.Global.map_start_bool = true;
+            GlobalMember.Global.dorothy_next = new Vector3(x, 0, 0);
+            GlobalMember.Global.dorothy_hor = 1;
+        }
         GameObject weapon = Obj("Weapon_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_weapon_hitbox));
+        weapon.layer = 25;
         GameObject guard = Obj("Guard_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_guard_hitbox));
         Obj("Body_hitbox", dorothy, typeof(BoxCollider2D), typeof(Dorothy_body_hitbox));
         Obj("foot", dorothy, typeof(BoxCollider2D), typeof(dorothy_foot));

@@ -74,7 +74,9 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs));
+            string temp = FilePath + "." + Environment.ProcessId;
+            File.WriteAllText(temp, JsonConvert.SerializeObject(Prefs));
+            File.Move(temp, FilePath, true);
         }
     }
 
@@ -185,7 +187,8 @@ namespace UnityEngine
     public static class GUI
     {
         public static bool changed;
-        public static GUISkin skin = new GUISkin();
+        static GUISkin _skin = new GUISkin();
+        public static GUISkin skin { get { return _skin; } set { _skin = value ?? new GUISkin(); } }
         public static Color backgroundColor = Color.white, color = Color.white;
         public static string Typed;
         public static string TextField(Rect position, string text) { return TextField(position, text, 100); }

@@ -66,6 +66,7 @@ namespace UnityEngine
                     Advance(r);
                 }
                 foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "LateUpdate");
+                foreach (MonoBehaviour mb in Live()) if (mb.started) { GUI.changed = false; Call(mb, "OnGUI"); }
                 foreach (var d in doomed.ToList()) if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
                 touches.Clear(); keysDown.Clear(); Input.mouseDown = Input.mouseUp = false;
                 if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadNow(s); }
@@ -82,6 +83,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, routine, input, preference and scene handler.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); touches.Clear(); keysDown.Clear();
             pendingScene = null;
             Time.Reset();
@@ -104,6 +106,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void Click(GameObject target) { Send(target, "OnMouseDown", null); Send(target, "OnMouseUp", null); Send(target, "OnMouseUpAsButton", null); }
         public static void MouseDown(GameObject target) { Send(target, "OnMouseDown", null); }
+        public static void MouseUp(GameObject target) { Send(target, "OnMouseUp", null); Send(target, "OnMouseUpAsButton", null); }
 
         // ----- contacts, as the engine's physics would deliver them -----
         public static void Trigger(GameObject receiver, GameObject other, string phase = "Enter")
@@ -230,7 +233,7 @@ namespace UnityEngine
         internal static void Send(GameObject go, string name, object arg)
         {
             if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, name, arg);
+            foreach (Component c in go.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed) { if (name == "OnGUI") GUI.changed = false; Call(mb, name, arg); }
         }
 
         // ----- coroutines and invokes -----
