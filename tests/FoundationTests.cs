@@ -284,4 +284,19 @@ public class FoundationTests : GameTest
         Obj("IGAW_Init", null, typeof(IGAW_Init));
         Assert.Equal(before + 1, IgaworksUnityAOS.IgaworksUnityPluginAOS.initCount);
     }
+
+    [Fact]
+    public void Labels_show_their_etc_text_and_shadows_follow_the_text_they_are_given()
+    {
+        LoadTables(1);
+        GameObject label = Obj("label", null, typeof(TextMesh));
+        label.AddComponent<Etc_Text>().text_index = 87;
+        text_shadow shadow = Obj("shadow", null, typeof(TextMesh), typeof(text_shadow)).GetComponent<text_shadow>();
+        UnityHost.Step();
+        Assert.Equal(Global.etc_text[87], label.GetComponent<TextMesh>().text);
+        shadow.trans_text("+3");
+        shadow.trans_Anchor(1);
+        Assert.Equal("+3", shadow.GetComponent<TextMesh>().text);
+        Assert.Equal(TextAnchor.MiddleRight, shadow.GetComponent<TextMesh>().anchor);
+    }
 }

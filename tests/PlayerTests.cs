@@ -383,4 +383,27 @@ public class PlayerTests : GameTest
         UnityHost.Trigger(Body(), MonsterBox(2, 20));
         Assert.Equal(hp - (20 - def), pc.Hp);
     }
+
+    [Fact]
+    public void The_camera_follows_her_with_a_lead_and_pans_when_she_turns()
+    {
+        GameObject dorothy = Dorothy(5);
+        GameObject map = Obj("map");
+        Obj("room", map).tag = "3x1";
+        GameObject cam = MainCamera();
+        cam.SetActive(false);
+        Cameramove follow = cam.AddComponent<Cameramove>();
+        follow.Dorothy = dorothy; follow._map = map;
+        cam.SetActive(true);
+        UnityHost.Step(2);
+        Assert.Equal(new Vector3(6, 0, -10), cam.transform.localPosition);
+
+        PlayerState.Instance.DirectionFacing = DirectionFacing.Left;
+        UnityHost.Step();
+        Assert.Equal(CameraState.turn, follow.CameraState);
+        Assert.Equal(5.92f, cam.transform.localPosition.x, 3);
+        UnityHost.Step(30);
+        Assert.Equal(CameraState.Idle, follow.CameraState);
+        Assert.Equal(4f, cam.transform.localPosition.x, 3);
+    }
 }
