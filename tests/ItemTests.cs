@@ -499,7 +499,6 @@ public class ItemTests : GameTest
         couponWarning.SetActive(false);
         couponPanel.SetActive(true);
         GUI.Typed = code;
-        Child(couponPanel, 2).SendMessage("OnGUI");
         UnityHost.Step();
         UnityHost.Click(Child(couponPanel, 1));
     }
@@ -545,7 +544,6 @@ public class ItemTests : GameTest
         Assert.False(couponWarning.activeSelf);
 
         GUI.Typed = "INDIGAMES703XYZ";
-        Child(couponPanel, 2).SendMessage("OnGUI");
         UnityHost.Step();
         Assert.Equal("INDIGAMES703", Child(couponPanel, 2).GetComponent<coupon_input>()._text);
     }

@@ -78,16 +78,23 @@ public class PickupTests : GameTest
 
     // ----- potion and spring -----
 
-    [Fact]
-    public void The_potion_button_drinks_a_potion_healing_and_counting_down()
+    /// <summary>With the given potions left and HP at 10, presses the potion button once.</summary>
+    PlayerController PressPotion(int potions, out GameObject button)
     {
-        Global.potion_num = 2;
-        GameObject button = PotionUi();
+        Global.potion_num = potions;
+        button = PotionUi();
         PlayerController pc = Dorothy().GetComponent<PlayerController>();
         Global.dorothyData.tutorial = 1;
         pc.Hp = 10;
         UnityHost.Touch(button, TouchPhase.Began);
         UnityHost.Step();
+        return pc;
+    }
+
+    [Fact]
+    public void The_potion_button_drinks_a_potion_healing_and_counting_down()
+    {
+        PlayerController pc = PressPotion(2, out _);
         Assert.Equal(40, pc.Hp);
         Assert.Equal(1, Global.potion_num);
         GameObject count = GameObject.Find("potion_num");
@@ -99,13 +106,7 @@ public class PickupTests : GameTest
     [Fact]
     public void With_no_potion_left_or_when_dead_the_button_does_nothing()
     {
-        Global.potion_num = 0;
-        GameObject button = PotionUi();
-        PlayerController pc = Dorothy().GetComponent<PlayerController>();
-        Global.dorothyData.tutorial = 1;
-        pc.Hp = 10;
-        UnityHost.Touch(button, TouchPhase.Began);
-        UnityHost.Step();
+        PlayerController pc = PressPotion(0, out GameObject button);
         Assert.Equal(10, pc.Hp);
         Assert.Equal(0, Global.potion_num);
 

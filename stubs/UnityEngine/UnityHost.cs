@@ -233,7 +233,7 @@ namespace UnityEngine
         internal static void Send(GameObject go, string name, object arg)
         {
             if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed) { if (name == "OnGUI") GUI.changed = false; Call(mb, name, arg); }
+            foreach (Component c in go.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, name, arg);
         }
 
         // ----- coroutines and invokes -----
