@@ -2,7 +2,7 @@
 // without using their types, so each holds one plain type of its package for the namespace to exist.
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour { public string text = ""; }
+    public class Text : Behaviour { }
 }
 
 namespace UnityEngine.Events

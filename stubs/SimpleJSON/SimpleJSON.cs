@@ -101,15 +101,5 @@ namespace SimpleJSON
         {
             return d == null ? 0f : (float)d.AsDouble;
         }
-
-        public static implicit operator bool(JSONNode d)
-        {
-            if (d == null)
-            {
-                return false;
-            }
-            bool result;
-            return bool.TryParse(d.Text, out result) ? result : d.AsDouble != 0.0;
-        }
     }
 }

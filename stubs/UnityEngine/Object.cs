@@ -1,11 +1,10 @@
 // Stand-in for Unity's object model: Object, GameObject, Component, Behaviour, MonoBehaviour and Transform.
-// It holds values and runs the lifecycle (Awake, OnEnable, Start, OnDisable, OnDestroy); it renders nothing.
+// It holds values and runs the lifecycle (Awake, OnEnable, Start, OnDisable); it renders nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -22,59 +21,20 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
-
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
-        {
-            if (ReferenceEquals(obj, null)) return;
-            UnityHost.ScheduleDestroy(obj, Time.time + t);
-        }
-        public static void DestroyImmediate(Object obj) { UnityHost.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)UnityHost.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)UnityHost.Clone(original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)UnityHost.Clone(original, null);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component).transform;
-            t.position = position; t.rotation = rotation;
-            return copy;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = (T)UnityHost.Clone(original, parent);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component).transform;
-            t.position = position; t.rotation = rotation;
-            return copy;
-        }
-        public static Object Instantiate(Object original) { return UnityHost.Clone(original, null); }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return UnityHost.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
     }
 
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep;
         bool _active = true;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -87,7 +47,6 @@ namespace UnityEngine
 
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy { get { return _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public Scene scene { get { return SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -112,19 +71,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> all = new List<T>();
-            if (!includeInactive && !activeInHierarchy) return all.ToArray();
-            all.AddRange(GetComponents<T>());
-            foreach (Transform child in transform) all.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
-            return all.ToArray();
-        }
 
-        internal void SetActiveQuiet(bool value) { _active = value; }
-        public bool CompareTag(string t) { return tag == t; }
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value) { UnityHost.Send(this, methodName, value); }
 
         public static GameObject Find(string name)
@@ -146,20 +93,12 @@ namespace UnityEngine
     {
         GameObject _gameObject;
         internal void Attach(GameObject go) { _gameObject = go; }
-        /// <summary>Gives a copy made by Instantiate its own inner state (animation state, clips played).</summary>
-        internal virtual void CopyState() { }
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public bool CompareTag(string t) { return _gameObject.tag == t; }
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -176,7 +115,6 @@ namespace UnityEngine
                     UnityHost.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -193,16 +131,7 @@ namespace UnityEngine
         }
         public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartRoutine(this, routine, null); }
         public void StopCoroutine(string methodName) { UnityHost.StopRoutines(this, r => methodName != null && r.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { UnityHost.StopRoutines(this, r => r.stack.Contains(routine)); }
-        public void StopCoroutine(Coroutine routine) { UnityHost.StopRoutines(this, r => r == routine); }
         public void StopAllCoroutines() { UnityHost.StopRoutines(this, r => true); }
-
-        public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityHost.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { UnityHost.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { UnityHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return UnityHost.invokes.Any(i => i.owner == this && i.method == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -214,13 +143,11 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
@@ -237,8 +164,6 @@ namespace UnityEngine
             if (!was && gameObject.activeInHierarchy) UnityHost.Activate(gameObject);
             else if (was && !gameObject.activeInHierarchy) UnityHost.Deactivate(gameObject);
         }
-        internal void LinkQuiet(Transform p) { _parent = p; p.children.Add(this); }
-        internal void DetachChildFor(Transform child) { children.Remove(child); child._parent = null; }
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
         public Transform Find(string n)
@@ -251,7 +176,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
         public Quaternion rotation
@@ -264,10 +188,6 @@ namespace UnityEngine
             get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
             set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -275,12 +195,5 @@ namespace UnityEngine
             Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public void Translate(Vector3 t) { localPosition += localRotation * t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-        public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
     }
 }

@@ -14,35 +14,25 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeScale = 1, fixedDeltaTime = 0.02f;
+        public static float deltaTime, time, timeScale = 1;
         public static int frameCount;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { deltaTime = time = 0; timeScale = 1; frameCount = 0; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
     public struct Touch
     {
         public Vector2 position;
         public TouchPhase phase;
         public int fingerId;
     }
-    public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, S, W }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
-        public static Vector3 mousePosition;
-        internal static bool mouseHeld, mouseDown, mouseUp;
         public static int touchCount { get { return UnityHost.touches.Count; } }
         public static Touch GetTouch(int index) { return UnityHost.touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return UnityHost.keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return UnityHost.keysDown.Contains(key); }
-        public static bool GetMouseButton(int button) { return mouseHeld; }
-        public static bool GetMouseButtonDown(int button) { return mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return mouseUp; }
-        /// <summary>The host's mouse for the coming frame.</summary>
-        public static void SetMouse(Vector3 position, bool down, bool held, bool up) { mousePosition = position; mouseDown = down; mouseHeld = held; mouseUp = up; }
-        internal static void Reset() { mousePosition = Vector3.zero; mouseHeld = mouseDown = mouseUp = false; }
     }
 
     /// <summary>Keys live in memory; Save writes them to a file under persistentDataPath, read back on first use.</summary>
@@ -58,7 +48,7 @@ namespace UnityEngine
                 prefs = new Dictionary<string, object>();
                 if (File.Exists(FilePath))
                     foreach (var p in JObject.Parse(File.ReadAllText(FilePath)).Properties())
-                        prefs[p.Name] = p.Value.Type == JTokenType.Integer ? (object)(int)p.Value : p.Value.Type == JTokenType.Float ? (object)(float)p.Value : (string)p.Value;
+                        prefs[p.Name] = p.Value.Type == JTokenType.Integer ? (object)(int)p.Value : (string)p.Value;
                 return prefs;
             }
         }
@@ -66,10 +56,8 @@ namespace UnityEngine
         public static void DeleteKey(string key) { Prefs.Remove(key); }
         public static void DeleteAll() { Prefs.Clear(); }
         public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { Prefs[key] = value; }
-        public static void SetFloat(string key, float value) { Prefs[key] = value; }
         public static void SetString(string key, string value) { Prefs[key] = value; }
         public static void Save()
         {
@@ -131,57 +119,42 @@ namespace UnityEngine
             asset.name = Path.GetFileName(path);
             return asset;
         }
-        public static Object Load(string path) { return Load<Object>(path); }
     }
 
-    public enum SystemLanguage { English, Korean, Japanese, Chinese, French, German, Spanish, Unknown }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
+    public enum SystemLanguage { English, Korean, Japanese }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static bool quitRequested;
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "dorothy_prefs");
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static void Quit() { quitRequested = true; }
-        public static void OpenURL(string url) { }
     }
 
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static bool fullScreen;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 
     public static class Debug
     {
         public static void Log(object message) { }
-        public static void LogWarning(object message) { }
-        public static void LogError(object message) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     public class GUIStyle
     {
         public int fontSize;
         public Font font;
         public TextAnchor alignment;
-        public GUIStyleState normal = new GUIStyleState();
         public GUIStyle() { }
         public GUIStyle(GUIStyle other) { fontSize = other.fontSize; font = other.font; }
     }
-    public class GUIStyleState { public Color textColor = Color.white; }
-    public class GUISkin { public GUIStyle textField = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle(); }
+    public class GUISkin { public GUIStyle textField = new GUIStyle(); }
 
     /// <summary>IMGUI: TextField returns what the host typed (Typed), and GUI.changed tells that it changed.</summary>
     public static class GUI
@@ -189,11 +162,8 @@ namespace UnityEngine
         public static bool changed;
         static GUISkin _skin = new GUISkin();
         public static GUISkin skin { get { return _skin; } set { _skin = value ?? new GUISkin(); } }
-        public static Color backgroundColor = Color.white, color = Color.white;
+        public static Color backgroundColor = Color.white;
         public static string Typed;
-        public static string TextField(Rect position, string text) { return TextField(position, text, 100); }
-        public static string TextField(Rect position, string text, int maxLength) { return Field(text, maxLength); }
-        public static string TextField(Rect position, string text, GUIStyle style) { return Field(text, 100); }
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return Field(text, maxLength); }
         static string Field(string text, int maxLength)
         {
@@ -203,28 +173,21 @@ namespace UnityEngine
             if (t != text) changed = true;
             return t;
         }
-        public static void Label(Rect position, string text) { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1; } }
-        public bool allowSceneActivation = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
-    /// <summary>A load ends the scene's objects (not DontDestroyOnLoad ones) at the end of the frame, makes the new
-    /// scene active and raises sceneLoaded, where the host builds its objects. Index 0 is S_prologue, 1 Loading.</summary>
+    /// <summary>A load ends the scene's objects at the end of the frame, makes the new scene active and raises
+    /// sceneLoaded, where the host builds its objects. Index 0 is S_prologue, 1 Loading.</summary>
     public static class SceneManager
     {
         public static readonly string[] BuildOrder = { "S_prologue", "Loading" };
@@ -234,10 +197,9 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { UnityHost.pendingScene = sceneName; }
         public static void LoadScene(int sceneBuildIndex) { UnityHost.pendingScene = BuildOrder[sceneBuildIndex]; }
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { LoadScene(sceneBuildIndex); return new AsyncOperation(); }
         internal static void Activate(string sceneName)
         {
-            active = new Scene { name = sceneName, buildIndex = Array.IndexOf(BuildOrder, sceneName) };
+            active = new Scene { name = sceneName };
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
         internal static void Reset() { active = new Scene { name = "" }; sceneLoaded = null; }

@@ -1,5 +1,5 @@
-// The host's part of the engine stand-in: it steps frames (Start, FixedUpdate, Update, coroutines and invokes,
-// LateUpdate, time), holds the frame's input, delivers clicks and contacts, and resets the world between tests.
+// The host's part of the engine stand-in: it steps frames (Start, FixedUpdate, Update, coroutines, LateUpdate,
+// time), holds the frame's input, delivers clicks and contacts, and resets the world between tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,29 +11,22 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal string methodName;
-        internal float resumeAt = float.MinValue, resumeAtReal = float.MinValue;
+        internal float resumeAt = float.MinValue;
         internal Coroutine waitFor;
         internal int yieldedFrame = -1;
         internal bool done;
     }
 
-    internal class PendingInvoke { internal MonoBehaviour owner; internal string method; internal float at, repeat; }
-
     public static class UnityHost
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
-        internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-        static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<Touch> touches = new List<Touch>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
@@ -45,30 +38,21 @@ namespace UnityEngine
             for (int f = 0; f < frames; f++)
             {
                 if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadNow(s); }
-                Time.unscaledDeltaTime = dt;
                 Time.deltaTime = dt * Time.timeScale;
                 Time.time += Time.deltaTime;
-                Time.unscaledTime += dt;
                 Time.frameCount++;
                 foreach (MonoBehaviour mb in Live()) if (!mb.started && mb.awoken) { mb.started = true; Call(mb, "Start"); }
                 if (Time.timeScale > 0) foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "FixedUpdate");
                 foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "Update");
-                foreach (PendingInvoke i in invokes.ToList())
-                {
-                    if (!invokes.Contains(i) || Time.time < i.at || i.owner.destroyed) continue;
-                    if (i.repeat < 0) invokes.Remove(i); else i.at += Math.Max(i.repeat, 1e-4f);
-                    Call(i.owner, i.method);
-                }
                 foreach (Coroutine r in routines.ToList())
                 {
-                    if (r.done || r.yieldedFrame == Time.frameCount || (r.waitFor != null && !r.waitFor.done) || Time.time < r.resumeAt || Time.unscaledTime < r.resumeAtReal) continue;
-                    r.waitFor = null; r.resumeAt = r.resumeAtReal = float.MinValue;
+                    if (r.done || r.yieldedFrame == Time.frameCount || (r.waitFor != null && !r.waitFor.done) || Time.time < r.resumeAt) continue;
+                    r.waitFor = null; r.resumeAt = float.MinValue;
                     Advance(r);
                 }
                 foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "LateUpdate");
                 foreach (MonoBehaviour mb in Live()) if (mb.started) { GUI.changed = false; Call(mb, "OnGUI"); }
-                foreach (var d in doomed.ToList()) if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
-                touches.Clear(); keysDown.Clear(); Input.mouseDown = Input.mouseUp = false;
+                touches.Clear(); keysDown.Clear();
                 if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadNow(s); }
             }
         }
@@ -84,10 +68,9 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
-            objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); touches.Clear(); keysDown.Clear();
+            objects.Clear(); routines.Clear(); touches.Clear(); keysDown.Clear();
             pendingScene = null;
             Time.Reset();
-            Input.Reset();
             Application.quitRequested = false;
             GUI.Typed = null;
             PlayerPrefs.DeleteAll();
@@ -147,49 +130,26 @@ namespace UnityEngine
             foreach (Transform child in go.transform) if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static void ScheduleDestroy(Object obj, float at) { doomed.Add(new KeyValuePair<Object, float>(obj, at)); }
-
-        internal static void DestroyNow(Object obj)
+        /// <summary>Ends a scene's root object and its children: OnDisable, then '== null' holds for them.</summary>
+        static void End(GameObject go)
         {
-            if (ReferenceEquals(obj, null) || obj.destroyed) return;
-            if (obj is GameObject go)
-            {
-                if (go.activeInHierarchy) Deactivate(go);
-                MarkDestroyed(go);
-                go.transform.parent?.DetachChildFor(go.transform);
-            }
-            else if (obj is Component c)
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable");
-                    if (mb.awoken) Call(mb, "OnDestroy");
-                    StopRoutines(mb, r => true);
-                    invokes.RemoveAll(i => i.owner == mb);
-                }
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
-            else obj.destroyed = true;
+            if (go.destroyed) return;
+            if (go.activeInHierarchy) Deactivate(go);
+            MarkDestroyed(go);
         }
 
         static void MarkDestroyed(GameObject go)
         {
             foreach (Transform child in go.transform) MarkDestroyed(child.gameObject);
-            foreach (Component c in go.components)
-            {
-                if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
-                c.destroyed = true;
-            }
+            foreach (Component c in go.components) c.destroyed = true;
             routines.RemoveAll(r => r.owner.gameObject == go);
-            invokes.RemoveAll(i => i.owner.gameObject == go);
             go.destroyed = true;
             objects.Remove(go);
         }
 
         public static void LoadNow(string sceneName)
         {
-            foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keep).ToList()) DestroyNow(go);
+            foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) End(go);
             SceneManager.Activate(sceneName);
         }
 
@@ -236,7 +196,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToList()) if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, name, arg);
         }
 
-        // ----- coroutines and invokes -----
+        // ----- coroutines -----
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
             if (!owner.gameObject.activeInHierarchy) { Debug.Log("Coroutine couldn't be started because the game object is inactive"); return null; }
@@ -262,7 +222,6 @@ namespace UnityEngine
                 {
                     case IEnumerator nested: r.stack.Push(nested); continue;
                     case WaitForSeconds w: r.resumeAt = Time.time + w.seconds; return;
-                    case WaitForSecondsRealtime w: r.resumeAtReal = Time.unscaledTime + w.seconds; return;
                     case Coroutine c: if (!c.done) { r.waitFor = c; return; } continue;
                     default: return;
                 }
@@ -274,70 +233,6 @@ namespace UnityEngine
         internal static void StopRoutines(MonoBehaviour owner, Func<Coroutine, bool> which)
         {
             foreach (Coroutine r in routines.Where(r => r.owner == owner && which(r)).ToList()) { r.done = true; routines.Remove(r); }
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invokes.Add(new PendingInvoke { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        }
-
-        // ----- Instantiate -----
-        internal static Object Clone(Object original, Transform parent)
-        {
-            GameObject src = original as GameObject ?? ((Component)original).gameObject;
-            var map = new Dictionary<Object, Object>();
-            GameObject copy = CloneTree(src, map);
-            copy.name = src.name + "(Clone)";
-            foreach (var pair in map.ToList()) if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
-            if (parent != null) copy.transform.SetParent(parent, false);
-            Activate(copy);
-            return original is GameObject ? copy : map[original];
-        }
-
-        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
-        {
-            GameObject dst = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-            dst.SetActiveQuiet(src.activeSelf);
-            map[src] = dst; map[src.transform] = dst.transform;
-            dst.transform.localPosition = src.transform.localPosition;
-            dst.transform.localRotation = src.transform.localRotation;
-            dst.transform.localScale = src.transform.localScale;
-            MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            foreach (Component c in src.components)
-            {
-                if (c is Transform || c.destroyed) continue;
-                Component c2 = (Component)clone.Invoke(c, null);
-                c2.Attach(dst);
-                if (c2 is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
-                c2.CopyState();
-                dst.components.Add(c2);
-                map[c] = c2;
-            }
-            foreach (Transform child in src.transform)
-            {
-                GameObject cc = CloneTree(child.gameObject, map);
-                cc.transform.LinkQuiet(dst.transform);
-            }
-            return dst;
-        }
-
-        static void Remap(Component c, Dictionary<Object, Object> map)
-        {
-            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(c);
-                    if (v is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
-                    else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
-                    {
-                        Array copy = (Array)a.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object m2)) copy.SetValue(m2, i);
-                        f.SetValue(c, copy);
-                    }
-                    else if (v != null && f.FieldType.IsClass && f.FieldType.IsSerializable && !(v is string) && !(v is Array) && !(v is Delegate))
-                        f.SetValue(c, typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null));
-                }
         }
     }
 }
