@@ -26,9 +26,6 @@ static class Program
                 Obj("IGAW_Init").AddComponent<IGAW_Init>();
                 break;
             case "1_main":
-                GameObject gm = Obj("Gm");
-                gm.AddComponent<GM>();
-                gm.AddComponent<item_data>();
                 GameObject preview = Obj("main_dorothy");
                 Obj("weapon", preview.transform).AddComponent<SpriteRenderer>();
                 Obj("clothes", preview.transform).AddComponent<SpriteRenderer>();
@@ -44,6 +41,17 @@ static class Program
                     slot.transform.GetChild(0).gameObject.AddComponent<main_playtime>();
                 }
                 Obj("marker", data.transform);
+                data.SetActive(false);
+                GameObject black = Obj("black");
+                black.AddComponent<SpriteRenderer>();
+                black.AddComponent<main_black>();
+                GameObject back = Obj("back_button");
+                back.SetActive(false);
+                GameObject front = Obj("front_view");
+                front.AddComponent<BoxCollider2D>();
+                main_front mf = front.AddComponent<main_front>();
+                mf._data = data; mf._front_view = front; mf._black = black; mf._back_button = back;
+                back.AddComponent<main_back_button>()._front = front;
                 break;
             case "Loading":
                 Obj("Loading").AddComponent<Loading>();
@@ -59,15 +67,14 @@ static class Program
         UnityHost.LoadNow("S_prologue");
         UnityHost.Step(2);
 
-        GameObject slot0 = GameObject.Find("data_0");
-        UnityHost.Click(slot0);
-        UnityHost.Click(slot0);
+        UnityHost.Click(GameObject.Find("front_view"));
+        UnityHost.Click(GameObject.Find("data_0"));
         UnityHost.StepUntil(() => SceneManager.GetActiveScene().name == GlobalMember.Global.next_scene_name.ToString(), 10);
 
-        DorothyData d = GlobalMember.Global.dorothyData;
         Console.WriteLine("scene reached: " + SceneManager.GetActiveScene().name);
-        Console.WriteLine($"new character: Str {d.Str}, Dex {d.Dex}, Health {d.Health}, Stamina {d.Stamina} (sum {d.Str + d.Dex + d.Health + d.Stamina})");
-        foreach (string key in new[] { "dorothydata_0", "savedata_0", "weapondata_0", "clothesdata_0", "accessorydata_0", "itemdata_0" })
-            Console.WriteLine($"saved {key}: {PlayerPrefs.HasKey(key)}");
+        DorothyData d = JsonUtility.FromJson<DorothyData>(PlayerPrefs.GetString("dorothydata_0"));
+        Console.WriteLine($"new character saved in dorothydata_0: Str {d.Str}, Dex {d.Dex}, Health {d.Health}, Stamina {d.Stamina} (sum {d.Str + d.Dex + d.Health + d.Stamina})");
+        SaveData save = JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("savedata_0"));
+        Console.WriteLine($"savedata_0: chests closed {Array.FindAll(save.Treasure_Box_bool, b => b).Length} of 10, levers closed {Array.FindAll(save.lever_bool, b => b).Length} of 10");
     }
 }

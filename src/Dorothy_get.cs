@@ -46,16 +46,20 @@ public class Dorothy_get : MonoBehaviour
                 break;
 
             case ("reinforce_stone"):
-                    // The stone count is saved before the pickup object runs its own get handling.
+                // The stone is counted and saved only when the pickup object takes it, once.
+                if (other.gameObject.GetComponent<item_get>().get())
+                {
                     Global.myItem.reinforce_stone ++;
                     _GM.GetComponent<item_data>().SaveItem();
-                    other.gameObject.GetComponent<item_get>().get();
+                }
                 break;
 
             case ("revival_stone"):
+                if (other.gameObject.GetComponent<item_get>().get())
+                {
                     Global.myItem.revival_stone++;
                     _GM.GetComponent<item_data>().SaveItem();
-                    other.gameObject.GetComponent<item_get>().get(); 
+                }
                 break;
             case ("equipment"):
                 int num;

@@ -143,12 +143,16 @@ public class PlayerController : MonoBehaviour
                     _weapon_hitbox.GetComponent<Collider2D>().enabled = false;
                     idle_back();
                 }
+                // Touch_manager changes HorizontalMotion on a slide without move(); she faces it.
+                turn((int)HorizontalMotion);
                 sp_recover();
                 break;
             case State.Idle:
+                turn((int)HorizontalMotion);
                 sp_recover();
                 break;
             case State.tired:
+                turn((int)HorizontalMotion);
                 sp_recover();
                 if (Sp >= MaxSp)
                 {
@@ -632,6 +636,8 @@ public class PlayerController : MonoBehaviour
     public void accessory_equip(bool full)
     {
         basis_atk_def_init();
+        _hp_bar.transform.parent.GetComponent<hp_sp_manager>().trans_bar();
+        _sp_bar.transform.parent.GetComponent<hp_sp_manager>().trans_bar();
         hp_sp_init(full);
     }
 

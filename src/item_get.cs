@@ -53,14 +53,15 @@ public class item_get : MonoBehaviour {
         float randomy = Random.Range(200, 300) * 0.01f;
         Rigid.AddForce(new Vector2(randomx, randomy), ForceMode2D.Impulse);
     }
-    public void get()
+    public bool get()
     {
         // Prevents a second pickup, sound and coroutine while the first is still running.
         if (flag)
-            return;
+            return false;
         StartCoroutine("get_move");
         flag = true;
         transform.parent.parent.GetChild(3).gameObject.GetComponent<soul_sound>().audio_play();
+        return true;
     }
     public IEnumerator get_move()
     {

@@ -10,6 +10,7 @@ public class item_manager : MonoBehaviour
     /// Each insert method first clears all 25 slots, then packs the owned entries (value above -1)
     /// to the front in index order. E.g. levels {2, -1, 0} put weapon 0 (+2) in slot 0 and weapon 2
     /// (+0) in slot 1.
+    /// In the shop (parent "shop") the first three list every row of their table, unowned ones unlabelled.
     /// </summary>
     public void sword_insert()
     {
@@ -24,10 +25,10 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i<25; i++)
         {
-            if(GlobalMember.Global.myWeapon_int[i] > -1)
+            if(GlobalMember.Global.myWeapon_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.weapon.Count))
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
-                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(GlobalMember.Global.myWeapon_int[i]);
+                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myWeapon_int[i], 0));
                 k++;
             }
         }
@@ -44,10 +45,10 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i < 25; i++)
         {
-            if (GlobalMember.Global.myClothes_int[i] > -1)
+            if (GlobalMember.Global.myClothes_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.clothes.Count))
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
-                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(GlobalMember.Global.myClothes_int[i]);
+                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myClothes_int[i], 0));
                 k++;
             }
         }
@@ -63,10 +64,10 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i < 25; i++)
         {
-            if (GlobalMember.Global.myAccessory_int[i] > -1)
+            if (GlobalMember.Global.myAccessory_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.accessory.Count))
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
-                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(GlobalMember.Global.myAccessory_int[i]);
+                transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myAccessory_int[i], 0));
                 k++;
             }
         }

@@ -10,6 +10,7 @@ public class my_equip : MonoBehaviour
     public Sprite[] cloth = new Sprite[31];
     public Sprite[] accessory = new Sprite[31];
     public Sprite[] other = new Sprite[20];
+    public Transform _status;
 
     SpriteRenderer spriteRenderer;
     int slot;
@@ -45,6 +46,10 @@ public class my_equip : MonoBehaviour
         {
             transform.parent.parent.gameObject.GetComponent<item_equip_manager>().accessory_out(slot - 3);
             GameObject.Find("Dorothy").GetComponent<PlayerController>().accessory_equip(false);
+            for (int i = 0; i < 6; i++)
+            {
+                _status.GetChild(i).gameObject.GetComponent<my_status>().trans_status();
+            }
         }
     }
 }

@@ -77,10 +77,9 @@ public class FoundationTests : GameTest
         Assert.Equal(0, Global.item[0].Index);
     }
 
-    /// <summary>The title: three slots with their play-time child, the marker, the preview and the Gm object.</summary>
+    /// <summary>The title: three slots with their play-time child, the marker and the preview.</summary>
     static GameObject[] Title()
     {
-        Gm();
         GameObject preview = Obj("main_dorothy");
         Obj("weapon", preview, typeof(SpriteRenderer));
         Obj("clothes", preview, typeof(SpriteRenderer));
@@ -164,7 +163,7 @@ public class FoundationTests : GameTest
     }
 
     [Fact]
-    public void Title_buttons_open_the_delete_box_and_go_back_to_the_front_with_a_fade()
+    public void Title_buttons_open_the_delete_box_and_the_front_view_opens_the_slots_and_back_closes_them_with_fades()
     {
         GameObject box = Hidden("delete_box");
         Obj("delete", null, typeof(main_delete)).GetComponent<main_delete>()._delete_box = box;
@@ -172,13 +171,14 @@ public class FoundationTests : GameTest
         Assert.True(box.activeSelf);
 
         GameObject black = Obj("black", null, typeof(SpriteRenderer), typeof(main_black));
-        GameObject data = Obj("data"), front_view = Hidden("front_view");
-        main_front front = Obj("front", null, typeof(main_front)).GetComponent<main_front>();
-        front._data = data; front._front_view = front_view; front._black = black;
-        GameObject back = Obj("back", null, typeof(main_back_button));
-        back.GetComponent<main_back_button>()._front = front.gameObject;
+        GameObject data = Hidden("data"), back = Hidden("back"), front_view = Obj("front_view", null, typeof(BoxCollider2D));
+        main_front front = front_view.AddComponent<main_front>();
+        front._data = data; front._front_view = front_view; front._black = black; front._back_button = back;
+        back.AddComponent<main_back_button>()._front = front_view;
         UnityHost.Step();
-        black.GetComponent<main_black>().black_in();
+        UnityHost.Click(front_view);
+        Assert.True(data.activeSelf && back.activeSelf);
+        Assert.False(front_view.activeSelf);
         UnityHost.Step(60);
         Assert.True(black.GetComponent<SpriteRenderer>().color.a > 0.7f);
         UnityHost.Click(back);
@@ -217,6 +217,9 @@ public class FoundationTests : GameTest
         gm.SendMessage("OnApplicationPause", true);
         Assert.Contains("\"Time\":" + counted, PlayerPrefs.GetString("dorothydata_2"));
         Assert.True(PlayerPrefs.HasKey("savedata_2") && PlayerPrefs.HasKey("minimap_data_2"));
+        // No main_data ran (a first launch goes straight to the tutorial): chests and levers are still saved closed.
+        SaveData saved = JsonUtility.FromJson<SaveData>(PlayerPrefs.GetString("savedata_2"));
+        Assert.True(saved.Treasure_Box_bool.All(b => b) && saved.lever_bool.All(b => b));
 
         UnityHost.LoadNow("1_main");
         ResetGlobals();

@@ -20,15 +20,15 @@ public abstract class GameTest
     }
 
     static readonly Dictionary<FieldInfo, object> firstValues = typeof(GlobalMember.Global)
-        .GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).ToDictionary(f => f, f => f.GetValue(null));
+        .GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).ToDictionary(f => f, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
 
-    /// <summary>Gives every static of Global its first value again: value types as first read, objects made anew.</summary>
+    /// <summary>Gives every static of Global its first value again: values and arrays as first read, objects made anew.</summary>
     protected static void ResetGlobals()
     {
         foreach (var pair in firstValues)
         {
             object v = pair.Value;
-            if (v is Array a) v = Array.CreateInstance(a.GetType().GetElementType(), Enumerable.Range(0, a.Rank).Select(a.GetLength).ToArray());
+            if (v is Array a) v = a.Clone();
             else if (v is StringBuilder) v = new StringBuilder(string.Empty, 20);
             else if (v != null && !(v is string) && !v.GetType().IsValueType) v = Activator.CreateInstance(v.GetType());
             pair.Key.SetValue(null, v);

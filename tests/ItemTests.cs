@@ -165,6 +165,8 @@ public class ItemTests : GameTest
     {
         dorothy = Dorothy();
         G.dorothyData.tutorial = 1;
+        status = Obj("status");
+        foreach (string line in new[] { "Atk", "Def", "Hp", "Sp", "Str", "Dex" }) Obj(line, status, typeof(TextMesh), typeof(my_status));
         manager = Hidden("equip_manager");
         for (int i = 0; i < 6; i++)
         {
@@ -173,14 +175,12 @@ public class ItemTests : GameTest
             GameObject icon = Obj("icon", slot, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(my_equip));
             my_equip equip = icon.GetComponent<my_equip>();
             equip.Sword = swords; equip.cloth = cloths; equip.accessory = accessories; equip.other = others;
+            equip._status = status.transform;
             Label("potion_lv", slot, typeof(item_buildup));
             Label("lv", slot, typeof(item_buildup));
         }
         manager.AddComponent<item_equip_manager>();
         manager.SetActive(true);
-
-        status = Obj("status");
-        foreach (string line in new[] { "Atk", "Def", "Hp", "Sp", "Str", "Dex" }) Obj(line, status, typeof(TextMesh), typeof(my_status));
 
         screen = Screen("item", "equip", typeof(item_equip));
         equipButton = Child(Panel(screen), 4);
@@ -237,7 +237,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void Three_accessories_at_most_a_worn_one_is_skipped_and_a_fourth_replaces_the_first()
+    public void Three_accessories_at_most_a_worn_one_is_skipped_a_fourth_replaces_the_first_and_the_bar_follows()
     {
         EquipScene();
         G.myAccessory_int[4] = G.myAccessory_int[8] = G.myAccessory_int[10] = 0;
@@ -245,6 +245,7 @@ public class ItemTests : GameTest
 
         Equip(2, 4);
         Assert.Equal(hp + 20, Pc.MaxHp);
+        Assert.Equal(Pc.MaxHp / 50, GameObject.Find("hp_bar_manager").transform.GetChild(1).localScale.x, 4);
         Assert.Equal(string.Format("{0:0}/{1:0}", Pc.Hp, Pc.MaxHp), Text(Child(status, 2)));
         Equip(2, 8);
         Equip(2, 4);
@@ -256,7 +257,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void Tapping_a_worn_accessory_takes_it_off_and_saves()
+    public void Tapping_a_worn_accessory_takes_it_off_saves_and_redraws_the_status()
     {
         EquipScene();
         G.myAccessory_int[4] = 0;
@@ -270,6 +271,7 @@ public class ItemTests : GameTest
         Assert.Contains("\"Accessory_1\":-1", PlayerPrefs.GetString("equipdata_0"));
         Assert.Null(Child(manager, 4, 0).GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(withSerum - 20, Pc.MaxHp);
+        Assert.Equal(string.Format("{0:0}/{1:0}", Pc.Hp, Pc.MaxHp), Text(Child(status, 2)));
     }
 
     [Fact]
@@ -285,29 +287,34 @@ public class ItemTests : GameTest
 
     // ----- job 24: shop -----
 
-    GameObject shopPanel, buy, warningBalloon;
+    GameObject shop, shopPanel, buy, warningBalloon;
 
-    void Shop(int kind, int num, int soul)
+    /// <summary>The shop screen (its grid lists the stock; the info panel's child 4 is the buy button) and the warning.</summary>
+    void Shop(int soul)
     {
         Start0();
-        GameObject shop = Obj("shop");
-        shopPanel = Hidden("infor", shop);
-        buy = Obj("buy", shopPanel, typeof(TextMesh), typeof(BoxCollider2D), typeof(item_buy));
+        shop = Screen("shop", "buy", typeof(item_buy));
+        shopPanel = Panel(shop);
+        buy = Child(shopPanel, 4);
         warningBalloon = Hidden("warning");
         Obj("text", warningBalloon, typeof(TextMesh), typeof(warning_text));
         item_buy itemBuy = buy.GetComponent<item_buy>();
         itemBuy._GM = GameObject.Find("Gm");
         itemBuy._warning_text = Child(warningBalloon, 0);
         G.dorothyData.Soul = soul;
-        G.item_kind = kind;
-        G.item_num = num;
-        shopPanel.SetActive(true);
+        UnityHost.Step();
     }
 
+    /// <summary>Taps a tab (0 weapons, 1 clothes, 2 accessories) and then a grid slot, as the player picks an item.</summary>
+    void Pick(int tab, int slot) { UnityHost.Click(Child(shop, 0, tab)); UnityHost.Click(Slot(shop, slot)); }
+
     [Fact]
-    public void Shop_sells_an_item_for_its_price_marks_it_owned_and_saves()
+    public void Shop_lists_every_weapon_and_sells_a_tapped_unowned_one_for_its_price_marks_it_owned_and_saves()
     {
-        Shop(0, 1, 200);
+        Shop(200);
+        Assert.Same(swords[24], Slot(shop, 24).GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal("", Text(Child(Slot(shop, 1), 0)));
+        Pick(0, 1);
         Assert.Equal("200", Text(buy));
 
         UnityHost.Click(buy);
@@ -323,15 +330,15 @@ public class ItemTests : GameTest
     [Fact]
     public void Shop_warns_when_souls_are_short_and_then_when_the_item_is_owned()
     {
-        Shop(2, 5, 899);
+        Shop(899);
+        Pick(2, 5);
         UnityHost.Click(buy);
         Assert.True(warningBalloon.activeSelf);
         Assert.Equal(G.warning_t[0], Text(Child(warningBalloon, 0)));
         Assert.Equal((899, -1), (G.dorothyData.Soul, G.myAccessory_int[5]));
 
         warningBalloon.SetActive(false);
-        G.item_kind = 1; G.item_num = 0;
-        shopPanel.SetActive(true);
+        Pick(1, 0);
         UnityHost.Click(buy);
         Assert.Equal(G.warning_t[1], Text(Child(warningBalloon, 0)));
         Assert.Equal(899, G.dorothyData.Soul);

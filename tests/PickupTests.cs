@@ -209,7 +209,7 @@ public class PickupTests : GameTest
     [Theory]
     [InlineData(0, "reinforce_stone")]
     [InlineData(1, "revival_stone")]
-    public void A_stone_is_added_saved_and_rises_away(int pool, string name)
+    public void A_stone_is_added_saved_and_rises_away_counted_once(int pool, string name)
     {
         GameObject effects = Effects();
         GameObject get = Get(Dorothy());
@@ -226,6 +226,8 @@ public class PickupTests : GameTest
         float y = stone.transform.localPosition.y;
         UnityHost.Step(20);
         Assert.True(stone.transform.localPosition.y > y);
+        UnityHost.Trigger(get, stone);
+        Assert.Equal(reinforce + revival + 1, Global.myItem.reinforce_stone + Global.myItem.revival_stone);
         Assert.Equal(RigidbodyType2D.Kinematic, stone.GetComponent<Rigidbody2D>().bodyType);
         Assert.True(UnityHost.StepUntil(() => !stone.activeSelf, 60));
     }
@@ -303,7 +305,7 @@ public class PickupTests : GameTest
     readonly System.Collections.Generic.Dictionary<string, GameObject> buttons = new System.Collections.Generic.Dictionary<string, GameObject>();
 
     /// <summary>The die panel (Balloon_state) with the retry picture on 1/0 and its buttons, the hidden revival panel
-    /// with its stone count on 2/1 and its stone and video buttons, and Balloon_manager showing the panels.</summary>
+    /// with its stone count on 2/1 and its stone button, and Balloon_manager showing the panels.</summary>
     void DiePanel()
     {
         GameObject gm = GameObject.Find("Gm") ?? Gm();
@@ -319,7 +321,7 @@ public class PickupTests : GameTest
             .GetComponent<die_retry_image>()._image = new[] { new Sprite(), new Sprite() };
         foreach (string name in new[] { "retry", "worldmap", "revival", "share", "stone", "video" })
         {
-            GameObject button = Obj(name, name == "stone" || name == "video" ? revival : die, typeof(BoxCollider2D), typeof(die_balloon));
+            GameObject button = Obj(name, name == "stone" ? revival : die, typeof(BoxCollider2D), typeof(die_balloon));
             button.GetComponent<die_balloon>()._GM = gm;
             button.GetComponent<die_balloon>()._revival_balloon = revival;
             buttons[name] = button;
@@ -457,12 +459,12 @@ public class PickupTests : GameTest
     {
         OpenDiePanel();
         Global.myItem.revival_stone = 1;
-        UnityHost.Click(buttons["revival"]);
         PlayerPrefs.DeleteKey("itemdata_0");
         Advertisement.result = result;
         UnityHost.Click(buttons["video"]);
         Assert.Equal(stones, Global.myItem.revival_stone);
-        Assert.Equal(stones.ToString(), RevivalCount());
+        // The revival panel was never opened; a watched ad still updates its count.
+        Assert.Equal(stones == 2 ? "2" : "", RevivalCount());
         Assert.Equal(result == ShowResult.Finished, PlayerPrefs.HasKey("itemdata_0"));
         if (stones == 2) Assert.Equal(2, Saved<ItemData>("itemdata_0").revival_stone);
     }

@@ -71,7 +71,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void Joystick_touch_walks_Dorothy_and_its_release_stops_her()
+    public void Joystick_touch_walks_Dorothy_a_slide_across_turns_her_and_its_release_stops_her()
     {
         Stage();
         UnityHost.Touch(way.transform.position + new Vector3(0.5f, 0, 0), TouchPhase.Began);
@@ -89,6 +89,8 @@ public class PlayerTests : GameTest
         UnityHost.Step();
         UnityHost.Step();
         Assert.True(dorothy.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.Equal(DirectionFacing.Left, PlayerState.Instance.DirectionFacing);
+        Assert.True(dorothy.transform.localScale.x < 0);
 
         UnityHost.Touch(way.transform.position, TouchPhase.Ended);
         UnityHost.Step();
@@ -246,6 +248,8 @@ public class PlayerTests : GameTest
     {
         Stage();
         Tap("Attack");
+        // The wood sword's Speed bonus is 0: the attack plays at 1 + Dex * 0.01.
+        Assert.Equal(1 + Global.dorothyData.Dex * 0.01f, dorothy.GetComponent<SkeletonAnimation>().timeScale, 3);
         Tap("Attack");
         End();
         Assert.Equal("attack_1", Anim());

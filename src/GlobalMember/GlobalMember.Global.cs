@@ -290,7 +290,7 @@ namespace GlobalMember
         /// Ten treasure boxes and ten levers; SaveData shares these arrays rather than copying
         /// them.
         /// </summary>
-        public static bool[] Treasure_Box_bool = new bool[10];
-        public static bool[] lever_bool = new bool[10];
+        public static bool[] Treasure_Box_bool = { true, true, true, true, true, true, true, true, true, true };
+        public static bool[] lever_bool = { true, true, true, true, true, true, true, true, true, true };
     }
 }
