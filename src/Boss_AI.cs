@@ -104,8 +104,14 @@ public class Boss_AI : MonoBehaviour {
 		// activated by the previous stage's death event.
 		if (transform.name == "oz_1") {
 			transform.localScale = new Vector3 (-scale, scale, 1.0f);
+			// Talk 5 opens first and its end starts the cinematic and appear; on a retry (talk 5
+			// seen) they start at once, as text_reader.boss_go does.
 			if (GlobalMember.Global.dorothyData.epic_talk_num == 6) {
-				
+				_GM.GetComponent<cinematic_manager> ().cinematic_go();
+				appear ();
+			} else if (GlobalMember.Global.dorothyData.epic_talk_num == 5) {
+				GlobalMember.Global.balloon_num = 1;
+				StartCoroutine ("talk_epic_go");
 			}
 		}else{
 			_GM.GetComponent<cinematic_manager> ().cinematic_go();
@@ -532,10 +538,12 @@ public class Boss_AI : MonoBehaviour {
 		case "oz3_die_end":
 			Time.timeScale = 1;
 			_door.GetComponent<boss_room_door> ().open ();
-			// The last oz stage opens the door. It then enables child 3 when epic_talk_num is 6,
-			// and the portal otherwise.
+			// The last oz stage opens the door. It then enables child 3 and opens talk 6 when
+			// epic_talk_num is 6 (on the GM, as this stage hides itself below), and the portal otherwise.
 			if (GlobalMember.Global.dorothyData.epic_talk_num == 6) {
 				transform.parent.GetChild(3).gameObject.SetActive (true);
+				GlobalMember.Global.balloon_num = 1;
+				_GM.GetComponent<GM> ().StartCoroutine (talk_epic_go ());
 			} else {
 				_portal.SetActive (true);
 			}
@@ -1027,6 +1035,14 @@ public class Boss_AI : MonoBehaviour {
 		}
 	}
 
+
+	/// <summary>
+	/// Opens the story talk one frame later, as Camera_init.talk_epic_go does.
+	/// </summary>
+	public IEnumerator talk_epic_go(){
+		yield return null;
+		_talk_balloon.GetComponent<talk_balloon> ().talk_epic (GlobalMember.Global.npc_num);
+	}
 
 	/// <summary>
 	/// Only moves the next oz stage. Its Start runs on activation and resets its own Hp and stats.

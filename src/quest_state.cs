@@ -7,9 +7,13 @@ using UnityEngine;
 /// </summary>
 public class quest_state : MonoBehaviour
 {
+    public GameObject _talk_balloon;
+
+    private int state = -1;
+
     public void quest_state_trans()
     {
-        int state = -1;
+        state = -1;
         switch (GlobalMember.Global.npc_num)
         {
             case 1:
@@ -33,6 +37,17 @@ public class quest_state : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             transform.GetChild(i).gameObject.SetActive(i == state);
+        }
+    }
+
+    /// <summary>
+    /// A tap opens the quest talk of an NPC that has quests.
+    /// </summary>
+    private void OnMouseDown()
+    {
+        if (state != -1)
+        {
+            _talk_balloon.GetComponent<talk_balloon>().talk_quest(GlobalMember.Global.npc_num);
         }
     }
 }

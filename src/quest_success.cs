@@ -67,6 +67,11 @@ public class quest_success : MonoBehaviour
             case 5:
                 GlobalMember.Global.dorothyData.main_q_num++;
                 GlobalMember.Global.dorothyData.main_q_state = 0;
+                // Blue_village's main quests end at 4: the chief's talk 2 opens on the next arrival.
+                if (GlobalMember.Global.dorothyData.main_q_num == 4)
+                {
+                    GlobalMember.Global.dorothyData.epic_talk_bool = true;
+                }
                 break;
             case 2: sub_next(0); break;
             case 3: sub_next(1); break;

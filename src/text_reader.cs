@@ -110,8 +110,21 @@ public class text_reader : MonoBehaviour
                     }
                     else if (textnum == 10)
                     {
+                        // The tutorial ends: the slot goes on to talk 1 with the chief in Blue_village.
+                        GlobalMember.Global.dorothyData.tutorial = 1;
+                        GlobalMember.Global.dorothyData.epic_talk_num = 1;
+                        GlobalMember.Global.dorothyData.epic_talk_bool = true;
+
+                        _GM.GetComponent<GM>().SaveData();
+
                         StartCoroutine("textend");
 
+                        _ui_black.SetActive(true);
+                        GlobalMember.Global.stage_num = 0;
+                        GlobalMember.Global.map_start_bool = true;
+                        GlobalMember.Global.next_scene_name.Remove(0, GlobalMember.Global.next_scene_name.Length);
+                        GlobalMember.Global.next_scene_name.Append("Blue_village");
+                        _ui_black.GetComponent<start_black>().go();
                     }
                     else
                     {
@@ -255,13 +268,13 @@ public class text_reader : MonoBehaviour
                     break;
                 case 6:
                     // Talk 6 ends the area. HP and SP are restored, the run state is reset, and
-                    // the fade to Emerald_city begins.
+                    // the fade to Emerald_city begins, where the set flag starts talk 7.
                     if (textnum == 10)
                     {
                         _skip.SetActive(false);
 
                         GlobalMember.Global.dorothyData.epic_talk_num++;
-                        GlobalMember.Global.dorothyData.epic_talk_bool = false;
+                        GlobalMember.Global.dorothyData.epic_talk_bool = true;
 
                         _GM.GetComponent<GM>().SaveData();
 

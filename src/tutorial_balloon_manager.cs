@@ -12,6 +12,11 @@ public class tutorial_balloon_manager : MonoBehaviour
         balloon_num = 0;
         // -1 ensures the first frame applies the global number, even when it is 0.
         old_balloon_num = -1;
+        // A new slot's tutorial opens talk 0.
+        if (GlobalMember.Global.dorothyData.tutorial == 0)
+        {
+            GlobalMember.Global.balloon_num = 1;
+        }
     }
 
     // Update is called once per frame

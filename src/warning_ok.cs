@@ -35,6 +35,10 @@ public class warning_ok : MonoBehaviour
                 transform.parent.gameObject.SetActive(false);
                 transform.parent.parent.gameObject.SetActive(false);
                 break;
+            case "close":
+                // The talk balloon's close button (its child 10) closes the talk as the back key does.
+                GlobalMember.Global.balloon_num = 0;
+                break;
         }
         // timeScale goes back to 1 on every tap, including names not matched above.
         Time.timeScale = 1;

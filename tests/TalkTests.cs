@@ -43,13 +43,13 @@ public class TalkTests : GameTest
         skip = Hidden("skip", balloon, typeof(BoxCollider2D), typeof(text_skip));
         nameLabel = Obj("name", balloon, typeof(TextMesh));
         Obj("part_8", balloon); Obj("part_9", balloon);
-        close = Obj("close", balloon);
+        close = Obj("close", balloon, typeof(BoxCollider2D), typeof(warning_ok));
 
         select = Obj("select");
         for (int i = 0; i < 5; i++) Obj("entry_" + i, select);
-        GameObject quest = Obj("quest", select);
+        GameObject quest = Obj("quest", select, typeof(BoxCollider2D));
         for (int i = 0; i < 3; i++) Obj("state_" + i, quest);
-        Add<quest_state>(quest);
+        Add<quest_state>(quest)._talk_balloon = balloon;
         illust = Obj("illust", null, typeof(SkeletonAnimation), typeof(Illust));
         illust.GetComponent<Illust>().skeletonData = Enumerable.Range(0, 12).Select(i => new SkeletonDataAsset()).ToArray();
         tracker = Obj("quest_manager");
@@ -61,8 +61,18 @@ public class TalkTests : GameTest
         finger = Hidden("finger");
         hint = Hidden("hint_balloon");
         black = Hidden("ui_black", null, typeof(SpriteRenderer), typeof(start_black));
-        boss = Hidden("boss", null, typeof(SkeletonAnimation), typeof(Boss_AI));
-        boss.GetComponent<Boss_AI>().skeletonAnimation = boss.GetComponent<SkeletonAnimation>();
+        // The Oz stages (oz_1, oz_2, oz_3, then the object talk 6 shows), each with the room's door.
+        GameObject oz = Obj("oz");
+        foreach (string name in new[] { "oz_1", "oz_2", "oz_3" }) Hidden(name, oz, typeof(Rigidbody2D), typeof(SkeletonAnimation), typeof(Boss_AI));
+        Hidden("epic", oz);
+        GameObject bar = Obj("boss_hp", null, typeof(Boss_hp));
+        for (int i = 0; i < 3; i++)
+        {
+            Boss_AI ai = oz.transform.GetChild(i).GetComponent<Boss_AI>();
+            ai._GM = gm; ai._talk_balloon = balloon; ai.Hp_bar = bar;
+            ai._door = Obj("door", null, typeof(SkeletonAnimation), typeof(AudioSource), typeof(boss_room_door));
+        }
+        boss = oz.transform.GetChild(0).gameObject;
 
         rewardPanel = Obj("reward_panel");
         GameObject souls = Obj("souls", rewardPanel);
@@ -136,26 +146,33 @@ public class TalkTests : GameTest
 
     // ----- jobs -----
 
-    [Fact]
-    public void Tapping_a_town_npc_opens_its_menu_with_name_portrait_and_small_talk()
+    [Theory]
+    [InlineData("chief", 1, -8f)]
+    [InlineData("smith_e", 8, -7.81f)]
+    public void Tapping_a_town_npc_opens_its_menu_with_name_portrait_and_small_talk_and_close_shuts_it(string npc, int num, float y)
     {
         Scene("Blue_village", "{\"tutorial\":1,\"main_q_num\":1,\"main_q_state\":1}");
-        GameObject chief = Obj("chief", null, typeof(BoxCollider2D), typeof(npc_col));
-        chief.layer = UiLayer;
-        UnityHost.Trigger(chief, dorothy);
-        UnityHost.Touch(chief, TouchPhase.Began);
+        GameObject target = Obj(npc, null, typeof(BoxCollider2D), typeof(npc_col));
+        target.layer = UiLayer;
+        UnityHost.Trigger(target, dorothy);
+        UnityHost.Touch(target, TouchPhase.Began);
         UnityHost.Step(2);
 
-        Assert.Equal(1, Global.npc_num);
+        Assert.Equal(num, Global.npc_num);
         Assert.True(balloon.activeSelf);
-        Assert.Equal(Global.npc[1].Name, nameLabel.GetComponent<TextMesh>().text);
-        Assert.Same(illust.GetComponent<Illust>().skeletonData[1], illust.GetComponent<SkeletonAnimation>().skeletonDataAsset);
-        Assert.Equal(new Vector3(3.37f, -8f, -0.5f), illust.transform.localPosition);
-        Assert.Contains(Shown, new[] { Global.npc[1].Word, Global.npc[1].Talk_0, Global.npc[1].Talk_1, Global.npc[1].Talk_2 });
+        Assert.Equal(Global.npc[num].Name, nameLabel.GetComponent<TextMesh>().text);
+        Assert.Same(illust.GetComponent<Illust>().skeletonData[num], illust.GetComponent<SkeletonAnimation>().skeletonDataAsset);
+        Assert.Equal(y, illust.transform.localPosition.y);
+        Assert.Contains(Shown, new[] { Global.npc[num].Word, Global.npc[num].Talk_0, Global.npc[num].Talk_1, Global.npc[num].Talk_2 });
         Assert.Equal(new Vector3(-2.5f, -3.05f, -0.6f), select.transform.localPosition);
-        // The menu's quest entry shows the taken look (state 1).
-        Assert.True(select.transform.GetChild(5).GetChild(1).gameObject.activeSelf);
+        // The menu's quest entry shows the taken look (state 1) for the chief, none for the smith.
+        Assert.Equal(num == 1, select.transform.GetChild(5).GetChild(1).gameObject.activeSelf);
         Assert.False(select.transform.GetChild(5).GetChild(0).gameObject.activeSelf);
+
+        UnityHost.Click(close);
+        UnityHost.Step();
+        Assert.Equal(0, Global.balloon_num);
+        Assert.False(balloon.activeSelf);
     }
 
     [Fact]
@@ -181,25 +198,40 @@ public class TalkTests : GameTest
         Assert.True(close.activeSelf);
     }
 
-    [Fact]
-    public void Talk_5_ends_by_starting_the_boss()
+    [Theory]
+    [InlineData(5)]
+    [InlineData(6)]
+    public void Oz_opens_talk_5_whose_end_starts_the_boss_and_on_a_retry_appears_at_once(int epic)
     {
-        Scene("Emerald_city", "{\"tutorial\":1,\"main_q_state\":1}");
-        Talk(5);
-        for (int i = 0; i <= 5; i++) Skip();
+        Scene("S_boss_room", "{\"tutorial\":1,\"main_q_state\":1,\"epic_talk_num\":" + epic + "}");
+        boss.SetActive(true);
+        UnityHost.Step(3);
+        Assert.Equal(epic == 5, balloon.activeSelf);
+        if (epic == 5)
+        {
+            Assert.StartsWith(Shown, Global.epic_talk[5, 0]);
+            for (int i = 0; i <= 5; i++) Skip();
+            Assert.Equal(6, Saved().epic_talk_num);
+        }
         Assert.True(GameObject.Find("Gm").GetComponent<ProCamera2DCinematics>().IsPlaying);
-        Assert.Equal("appear", boss.GetComponent<SkeletonAnimation>().AnimationState.GetCurrent(0).Animation.Name);
-        Assert.Equal(6, Saved().epic_talk_num);
+        Assert.Equal("appear", boss.GetComponent<SkeletonAnimation>().AnimationName);
         UnityHost.Step(70);
         Assert.Equal(0, Global.balloon_num);
     }
 
     [Fact]
-    public void Talk_6_ends_by_resetting_the_run_and_fading_to_Emerald_city()
+    public void Oz_3s_death_opens_talk_6_whose_end_resets_the_run_and_talk_7_opens_in_Emerald_city()
     {
-        Scene("S_boss_room", "{\"tutorial\":1,\"main_q_state\":1}");
+        Scene("S_boss_room", "{\"tutorial\":1,\"main_q_state\":1,\"epic_talk_num\":6}");
         Global.stage_num = 4; Global.map_num = 3; Global.key = true; Global.potion_num = 0;
-        Talk(6);
+        GameObject oz3 = boss.transform.parent.GetChild(2).gameObject;
+        oz3.SetActive(true);
+        UnityHost.Step();
+        oz3.GetComponent<SkeletonAnimation>().state.RaiseEvent("oz3_die_end");
+        UnityHost.Step(2);
+        Assert.False(oz3.activeSelf);
+        Assert.True(balloon.activeSelf);
+        Assert.StartsWith(Shown, Global.epic_talk[6, 0]);
         for (int i = 0; i <= 10; i++) Skip();
 
         Assert.Equal(7, Saved().epic_talk_num);
@@ -211,6 +243,9 @@ public class TalkTests : GameTest
         Assert.Equal("Emerald_city", Global.next_scene_name.ToString());
         Assert.True(black.activeSelf);
         Assert.True(UnityHost.StepUntil(() => SceneManager.GetActiveScene().name == "Loading", 60));
+        Scene("Emerald_city", PlayerPrefs.GetString("dorothydata_0"));
+        Assert.True(balloon.activeSelf);
+        Assert.StartsWith(Shown, Global.epic_talk[7, 0]);
     }
 
     [Theory]
@@ -259,7 +294,8 @@ public class TalkTests : GameTest
     [Theory]
     [InlineData(0, 100, 3, 1)]
     [InlineData(1, 200, 0, 1)]
-    public void A_finished_main_quest_pays_souls_and_the_item_and_moves_on(int quest, int souls, int kind, int num)
+    [InlineData(3, 400, 3, 2)]
+    public void A_finished_main_quest_pays_souls_and_the_item_and_moves_on_and_the_last_in_Blue_village_arms_talk_2(int quest, int souls, int kind, int num)
     {
         Scene("Blue_village", "{\"tutorial\":1,\"Soul\":5,\"main_q_num\":" + quest + ",\"main_q_state\":2}");
         int stones = Global.myItem.reinforce_stone;
@@ -275,21 +311,23 @@ public class TalkTests : GameTest
         Assert.Equal(5 + souls, Saved().Soul);
         Assert.Equal(quest + 1, Saved().main_q_num);
         Assert.Equal(0, Saved().main_q_state);
-        if (kind == 3) Assert.Equal(stones + 2, Global.myItem.reinforce_stone);
-        else Assert.Equal(0, Global.myWeapon_int[num]);
+        Assert.Equal(quest == 3, Saved().epic_talk_bool);
+        if (quest == 0) Assert.Equal(stones + 2, Global.myItem.reinforce_stone);
+        else if (kind == 0) Assert.Equal(0, Global.myWeapon_int[num]);
         Assert.False(tracker.transform.GetChild(0).gameObject.activeSelf);
         Assert.True(close.activeSelf);
         Assert.False(rewardPanel.activeSelf);
     }
 
     [Fact]
-    public void A_sub_quest_is_accepted_on_the_accept_button_and_saved()
+    public void A_tap_on_the_quest_entry_offers_a_sub_quest_accepted_on_the_accept_button_and_saved()
     {
         Scene("Blue_village", "{\"tutorial\":1,\"main_q_num\":1,\"main_q_state\":1}");
         Global.balloon_num = 1;
         Global.npc_num = 2;
         UnityHost.Step();
-        balloon.GetComponent<talk_balloon>().talk_quest(2);
+        UnityHost.Click(select.transform.GetChild(5).gameObject);
+        Assert.StartsWith(Shown, Global.Quest_Salem[0].Quest_0);
         Skip();
         Assert.True(UnityHost.StepUntil(() => accept.activeSelf, 600));
         Assert.False(skip.activeSelf);
@@ -305,10 +343,10 @@ public class TalkTests : GameTest
     }
 
     [Fact]
-    public void The_tutorial_runs_from_its_first_line_through_the_item_step_to_its_last()
+    public void A_new_slots_tutorial_opens_talk_0_runs_through_the_item_step_and_leads_to_talk_1_in_Blue_village()
     {
         Scene("S_tutorial", "{\"tutorial\":0}", tutorial: true);
-        Global.balloon_num = 1;
+        Assert.True(balloon.activeSelf);
         Skip();
         // Line 1 asks for the potion: the finger shows and the potion press goes on.
         Assert.True(UnityHost.StepUntil(() => finger.activeSelf, 600));
@@ -331,10 +369,13 @@ public class TalkTests : GameTest
         Skip();
         Assert.StartsWith(Shown, Global.epic_talk[0, 10]);
         Skip();
-        UnityHost.Step(70);
-        Assert.Equal(0, Global.balloon_num);
-        Assert.False(balloon.activeSelf);
-        Assert.True(close.activeSelf);
+        Assert.Equal((1, 1, true), (Saved().tutorial, Saved().epic_talk_num, Saved().epic_talk_bool));
+        Assert.Equal("Blue_village", Global.next_scene_name.ToString());
+        Assert.True(UnityHost.StepUntil(() => SceneManager.GetActiveScene().name == "Loading", 60));
+        Scene("Blue_village", PlayerPrefs.GetString("dorothydata_0"));
+        Assert.Equal(1, Global.npc_num);
+        Assert.True(balloon.activeSelf);
+        Assert.StartsWith(Shown, Global.epic_talk[1, 0]);
     }
 
     [Fact]
