@@ -10,8 +10,10 @@ public class item_manager : MonoBehaviour
     /// Each insert method first clears all 25 slots, then packs the owned entries (value above -1)
     /// to the front in index order. E.g. levels {2, -1, 0} put weapon 0 (+2) in slot 0 and weapon 2
     /// (+0) in slot 1.
-    /// In the shop (parent "shop") the first three list every row of their table, unowned ones unlabelled.
+    /// In the shop (parent "shop") the first three list only the rows below, unowned ones unlabelled.
     /// </summary>
+    // What item_buy sells: the rows its switches save.
+    static readonly int[] weapon_sold = { 1, 2, 3, 11, 12, 21, 22, 23, 24 }, clothes_sold = { 2, 3, 4, 11, 12, 13, 14, 21, 22, 23 }, accessory_sold = { 5, 7 };
     public void sword_insert()
     {
         for(int i = 0; i < 25; i++)
@@ -25,7 +27,7 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i<25; i++)
         {
-            if(GlobalMember.Global.myWeapon_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.weapon.Count))
+            if(transform.parent.name == "shop" ? System.Array.IndexOf(weapon_sold, i) > -1 : GlobalMember.Global.myWeapon_int[i] > -1)
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
                 transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myWeapon_int[i], 0));
@@ -45,7 +47,7 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i < 25; i++)
         {
-            if (GlobalMember.Global.myClothes_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.clothes.Count))
+            if (transform.parent.name == "shop" ? System.Array.IndexOf(clothes_sold, i) > -1 : GlobalMember.Global.myClothes_int[i] > -1)
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
                 transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myClothes_int[i], 0));
@@ -64,7 +66,7 @@ public class item_manager : MonoBehaviour
         int k = 0;
         for (int i = 0; i < 25; i++)
         {
-            if (GlobalMember.Global.myAccessory_int[i] > -1 || (transform.parent.name == "shop" && i < GlobalMember.Global.accessory.Count))
+            if (transform.parent.name == "shop" ? System.Array.IndexOf(accessory_sold, i) > -1 : GlobalMember.Global.myAccessory_int[i] > -1)
             {
                 transform.GetChild(k).gameObject.GetComponent<Dorothy_inven>().image_get(i);
                 transform.GetChild(k).GetChild(0).gameObject.GetComponent<item_buildup>().buildup_num(Mathf.Max(GlobalMember.Global.myAccessory_int[i], 0));

@@ -309,12 +309,13 @@ public class ItemTests : GameTest
     void Pick(int tab, int slot) { UnityHost.Click(Child(shop, 0, tab)); UnityHost.Click(Slot(shop, slot)); }
 
     [Fact]
-    public void Shop_lists_every_weapon_and_sells_a_tapped_unowned_one_for_its_price_marks_it_owned_and_saves()
+    public void Shop_lists_the_weapons_item_buy_saves_and_sells_a_tapped_unowned_one_for_its_price_marks_it_owned_and_saves()
     {
         Shop(200);
-        Assert.Same(swords[24], Slot(shop, 24).GetComponent<SpriteRenderer>().sprite);
-        Assert.Equal("", Text(Child(Slot(shop, 1), 0)));
-        Pick(0, 1);
+        Assert.Same(swords[24], Slot(shop, 8).GetComponent<SpriteRenderer>().sprite);
+        Assert.Null(Slot(shop, 9).GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal("", Text(Child(Slot(shop, 0), 0)));
+        Pick(0, 0);
         Assert.Equal("200", Text(buy));
 
         UnityHost.Click(buy);
@@ -331,14 +332,17 @@ public class ItemTests : GameTest
     public void Shop_warns_when_souls_are_short_and_then_when_the_item_is_owned()
     {
         Shop(899);
-        Pick(2, 5);
+        Pick(2, 0);
         UnityHost.Click(buy);
         Assert.True(warningBalloon.activeSelf);
         Assert.Equal(G.warning_t[0], Text(Child(warningBalloon, 0)));
         Assert.Equal((899, -1), (G.dorothyData.Soul, G.myAccessory_int[5]));
 
         warningBalloon.SetActive(false);
+        G.myClothes_int[2] = 0;
         Pick(1, 0);
+        Assert.Same(cloths[2], Slot(shop, 0).GetComponent<SpriteRenderer>().sprite);
+        Assert.DoesNotContain(Enumerable.Range(0, 25), i => Slot(shop, i).GetComponent<SpriteRenderer>().sprite == cloths[1]);
         UnityHost.Click(buy);
         Assert.Equal(G.warning_t[1], Text(Child(warningBalloon, 0)));
         Assert.Equal(899, G.dorothyData.Soul);
