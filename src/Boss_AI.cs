@@ -2122,9 +2122,9 @@ public class Boss_AI : MonoBehaviour {
 		MoveSpeed *= unitx;
 
 		while (true) {
-			// Once within 0.1 of the target's y, the vertical speed is reversed, turning the dive
-			// into a climb.
-			if(System.Math.Abs (dorothy_y - transform.localPosition.y) < 0.1f){
+			// Once within 0.1 of the target's y, or past it, the vertical speed is reversed,
+			// turning the dive into a climb.
+			if((dorothy_y - transform.localPosition.y) * System.Math.Sign (disy) < 0.1f){
 				MoveSpeed_y *= -1;
 				break;
 			}
@@ -2420,6 +2420,8 @@ public class Boss_AI : MonoBehaviour {
 			}
 		}
 
+		// Each slot drops at its item_pro chance in 100, so a slot of 0 never drops.
+		if (Random.Range (0, 100) < item_pro [0])
 		switch (item_kind[0]) {
 		case 0:
 			// An entry of -1 means the item is not owned: it drops. An owned item is replaced by
@@ -2446,6 +2448,7 @@ public class Boss_AI : MonoBehaviour {
 			break;
 		}
 			
+		if (Random.Range (0, 100) < item_pro [1])
 		switch (item_kind[1]) {
 		case 0:
 			if (GlobalMember.Global.myWeapon_int [item_num [1]] == -1) {

@@ -1693,6 +1693,7 @@ public class Enemy_AI : MonoBehaviour
 
         monster_ad_speed();
         MoveSpeed *= 3f;
+        dorothy_trans();
 
         if (dorothy_x > this.transform.localPosition.x)
         {
@@ -1713,7 +1714,7 @@ public class Enemy_AI : MonoBehaviour
 
         while (true)
         {
-            if (Math.Abs(dorothy_y - transform.localPosition.y) < 0.1f)
+            if ((dorothy_y - transform.localPosition.y) * Math.Sign(disy) < 0.1f)
             {
                 MoveSpeed_y *= -1f;
                 break;

@@ -26,6 +26,8 @@ public class alchemy_beaker : MonoBehaviour
     public void down()
     {
         speed = 0.5f;
+        StopCoroutine("up_move");
+        StopCoroutine("down_move");
         StartCoroutine("down_move");
     }
 
@@ -33,6 +35,7 @@ public class alchemy_beaker : MonoBehaviour
     {
         // Stopping by name ends every down_move on this component. up_move returns 2 degrees per
         // frame, taking 38 frames from 120.
+        StopCoroutine("up_move");
         StartCoroutine("up_move");
         StopCoroutine("down_move");
     }

@@ -38,7 +38,9 @@ public class arrow_trap : MonoBehaviour
     public void guard() {
         // The arrow snaps back home and holds there for the delay.
         transform.localPosition = new Vector3(tempx, y, 0.11f);
+        fm = 0;
         StopCoroutine("move");
+        StopCoroutine("delay");
         StartCoroutine("delay");
     }
     public IEnumerator delay() {

@@ -32,9 +32,9 @@ public class hp_sp_back : MonoBehaviour
 
         else
         {
-            // This branch shrinks: Stamina 5 gives sp 30, scale 0.667 and x -0.21.
-            gameObject.transform.localPosition = new Vector3(-((current_sp - basis_sp) / current_sp) * 0.63f, 0, -0.1f);
-            gameObject.transform.localScale = new Vector3(basis_sp / current_sp, 1, 1);
+            // Stretched as the health branch: Stamina 5 gives sp 30, scale 1.5 and x 0.315.
+            gameObject.transform.localPosition = new Vector3(((current_sp - basis_sp) / basis_sp) * 0.63f, 0, -0.1f);
+            gameObject.transform.localScale = new Vector3(current_sp / basis_sp, 1, 1);
         }
     }
 }

@@ -126,7 +126,7 @@ public class item_infor : MonoBehaviour
                         if (GlobalMember.Global.clothes[GlobalMember.Global.item_num].Dex >= 0)
                             textmesh.text = infor_text[3] + " : +" + GlobalMember.Global.clothes[GlobalMember.Global.item_num].Dex; 
                         else
-                            textmesh.text = infor_text[3] + " : +" + GlobalMember.Global.clothes[GlobalMember.Global.item_num].Dex; 
+                            textmesh.text = infor_text[3] + " : " + GlobalMember.Global.clothes[GlobalMember.Global.item_num].Dex; 
                         break;
                 }
                 break;

@@ -208,10 +208,11 @@ public class main_data : MonoBehaviour
     }
 
 	/// <summary>
-	/// Clears the shared map flags for stages 1-4 and 6-11. Row 5 and the minidata object are not
-	/// touched here.
+	/// Clears the shared map flags for stages 1-4 and 6-11, and the minidata they are copied back
+	/// from. Row 5 is not touched here.
 	/// </summary>
 	void start_stage_data(){
+		GlobalMember.Global.minidata = new MinimapData();
 		
 		for(int i = 0 ; i < 500 ; i++){
 			GlobalMember.Global.stage_bool[1, i] = false;
@@ -312,7 +313,7 @@ public class main_data : MonoBehaviour
 		
 		string jdata = "minimap_data_" + string.Format("{0}",GlobalMember.Global.datanum);
 		// Nothing is written to this key here, so on a new slot the read gets an empty string and
-		// minidata keeps its current contents.
+		// minidata keeps the contents start_stage_data cleared.
 		if (!PlayerPrefs.HasKey(jdata))
 		{
 			start_stage_data();
@@ -321,7 +322,7 @@ public class main_data : MonoBehaviour
 		string loaddata = PlayerPrefs.GetString(jdata);
 		JsonUtility.FromJsonOverwrite(loaddata, GlobalMember.Global.minidata); //유니티 제이슨 오버라이팅방식  데이터 가져오기 
 			
-	// Copies minidata into stage_bool, so it overwrites the clear done just above.
+	// Copies minidata into stage_bool.
 	stage_data_trans();
 	}
 	

@@ -222,9 +222,8 @@ public class one_way_block : MonoBehaviour {
         {
             _dorothy = other.transform;
         }
-        // _dorothy keeps the last player seen; a non-player collision before any player contact
-        // throws here.
-        if (_dorothy.localPosition.y > transform.localPosition.y)
+        // Only the player's own contact from above starts a ride.
+        if (other.transform.name == "Dorothy" && _dorothy.localPosition.y > transform.localPosition.y)
         {
             _dorothy.gameObject.GetComponent<PlayerController>().moving_block();
             _dorothy.transform.parent = gameObject.transform;
@@ -254,7 +253,8 @@ public class one_way_block : MonoBehaviour {
     //충돌 해제시 
     private void OnCollisionExit2D(Collision2D other)
     {
-        // Runs for any object leaving the collision, and unparents the player each time.
+        // Only the player leaving unparents her; other objects come and go.
+        if (other.transform.name != "Dorothy") return;
         _dorothy.gameObject.GetComponent<PlayerController>().moving_block_out();
         _dorothy.transform.parent = null;
     }

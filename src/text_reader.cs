@@ -38,7 +38,7 @@ public class text_reader : MonoBehaviour
     /// against charnum on every tick.
     /// </summary>
     int[] event_textLength = new int[11];
-    string[] event_texts = new string[11];
+    string[] event_texts = { "", "", "", "", "", "", "", "", "", "", "" };
 
     private void Awake()
     {
@@ -58,7 +58,7 @@ public class text_reader : MonoBehaviour
             for (int j = 0; j < 11; j++)
             {
                 // Null entries in the table are skipped, so that slot keeps whatever text it held
-                // before.
+                // before (empty at first).
                 if (GlobalMember.Global.epic_talk[GlobalMember.Global.dorothyData.epic_talk_num, j] != null)
                 {
                     event_texts[j] = GlobalMember.Global.epic_talk[GlobalMember.Global.dorothyData.epic_talk_num, j];

@@ -359,7 +359,17 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void BigcrowKilledMidDiveStopsFalling()
+    public void ABossWithoutDropDataDropsNoItemAndNoStandInStone()
+    {
+        Scene(0);
+        Boss_AI ai = Boss("blackwolf", 2);
+        ai.Hp = 1; Hit(ai);
+        Assert.Equal(0, ActiveIn(effects.GetChild(3).GetChild(2)));
+        Assert.Equal(1, ActiveIn(effects.GetChild(3).GetChild(0)));
+    }
+
+    [Fact]
+    public void BigcrowDivingPastDorothyInOneStepClimbsBack_KilledMidFlightItStops()
     {
         Scene(0);
         Boss_AI ai = Boss("bigcrow", 4, false);
@@ -370,6 +380,10 @@ public class BossTests : GameTest
         UnityHost.Step(62);
         Assert.Equal("attack_1", Anim(ai));
         Assert.True(ai.GetComponent<Rigidbody2D>().velocity.y < 0);
+        // One physics step takes it from above her height to 0.3 below.
+        ai.transform.localPosition = new Vector3(2, dorothy.transform.localPosition.y - 0.3f, 0);
+        UnityHost.Step(2);
+        Assert.True(ai.GetComponent<Rigidbody2D>().velocity.y > 0);
         ai.Hp = 1; Hit(ai);
         UnityHost.Step();
         Assert.Equal(Vector2.zero, ai.GetComponent<Rigidbody2D>().velocity);

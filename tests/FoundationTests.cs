@@ -229,6 +229,14 @@ public class FoundationTests : GameTest
         Assert.Equal(counted, Global.dorothyData.Time);
         Assert.True(Global.stage_bool[4, 7]);
         Assert.Equal("stage_3_0", Global.next_scene_name.ToString());
+
+        // A never-saved slot started next has no map flags of slot 2.
+        UnityHost.Step();
+        UnityHost.LoadNow("1_main");
+        slot = Title()[1];
+        UnityHost.Click(slot);
+        UnityHost.Click(slot);
+        Assert.False(Global.stage_bool[4, 7]);
     }
 
     static backbutton Back(int panels)

@@ -250,10 +250,17 @@ public class MapTests : GameTest
             o => { o.way = 2; o.speed = 10; o.move_pos = 1; }, typeof(SpriteRenderer), typeof(BoxCollider2D));
         b.gameObject.SetActive(true);
         UnityHost.Step();
+        // Another object landing on or leaving the block neither starts nor ends her ride.
+        GameObject crate = Obj("crate");
+        crate.transform.localPosition = new Vector3(0, 1, 0);
+        UnityHost.Collide(b.gameObject, crate);
+        Assert.Equal(0f, b.transform.localPosition.x);
         UnityHost.Collide(b.gameObject, d);
         Assert.Same(b.transform, d.transform.parent);
         Assert.True(Pc(d).moving_block_bool);
         Assert.Equal(0.1f, b.transform.localPosition.x, 3);
+        UnityHost.Collide(b.gameObject, crate, "Exit");
+        Assert.Same(b.transform, d.transform.parent);
         UnityHost.Step(20);
         Assert.Equal(0.9f, b.transform.localPosition.x, 3);
         Assert.True(b.GetComponent<SpriteRenderer>().color.a < 1);
@@ -265,6 +272,9 @@ public class MapTests : GameTest
         Assert.Equal(new Vector3(0, -1, 0), b.transform.localPosition);
         Assert.True(UnityHost.StepUntil(() => b.GetComponent<BoxCollider2D>().size != Vector2.zero, 120));
         Assert.Equal(new Vector2(2.2f, 0.4f), b.GetComponent<BoxCollider2D>().size);
+        UnityHost.Collide(b.gameObject, crate);
+        Assert.Null(d.transform.parent);
+        Assert.Equal(0f, b.transform.localPosition.x);
         UnityHost.Collide(b.gameObject, d);
         Assert.Equal(0.1f, b.transform.localPosition.x, 3);
     }

@@ -241,6 +241,14 @@ public class PlayerTests : GameTest
         UnityHost.Step(60);
         Assert.Equal(sp, pc.Sp, 1);
         Assert.Equal(spBar.transform.GetChild(3).GetComponent<hp_sp>().sp_Max_scale, spBar.transform.GetChild(3).localScale.x, 2);
+
+        // The backgrounds stretch alike: Health 4 gives hp 70 of 50, Stamina 5 gives sp 30 of 20.
+        Global.dorothyData.Health = 4; Global.dorothyData.Stamina = 5;
+        GameObject hpBack = Obj("hp_background", null, typeof(hp_sp_back)), spBack = Obj("sp_background", null, typeof(hp_sp_back));
+        UnityHost.Step();
+        Assert.Equal(1.4f, hpBack.transform.localScale.x, 3);
+        Assert.Equal(1.5f, spBack.transform.localScale.x, 3);
+        Assert.Equal(0.315f, spBack.transform.localPosition.x, 3);
     }
 
     [Fact]

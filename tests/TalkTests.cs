@@ -255,6 +255,8 @@ public class TalkTests : GameTest
     public void Talks_1_and_4_lead_into_the_menu_and_talk_3_stays_armed_for_talk_4(int talk, int last, bool menu, bool armed)
     {
         Scene("Emerald_city", "{\"tutorial\":1,\"main_q_state\":1}");
+        // A table row may hold only the talk's own lines.
+        for (int j = last + 1; j < 11; j++) Global.epic_talk[talk, j] = null;
         Talk(talk);
         Assert.Equal(1f, select.transform.localPosition.z);
         for (int i = 0; i <= last; i++) Skip();
