@@ -4,7 +4,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 26: raise an accessory or the potion by alchemy. The souls reach the kettle as the physics would report them.</summary>
+/// <summary>Raise an accessory or the potion by alchemy. The souls reach the kettle as the physics would report them.</summary>
 public class AlchemyTests : GameTest
 {
     GameObject dorothy, camera, screen, grid, alchemy_button, max_balloon, root, play, kettle, select, perfect, plus, probability,

@@ -1,4 +1,4 @@
-// Enemies (issue 8): patrol, alert, combat patterns, shots, damage, death, drops and the kill count of sub-quests.
+// Enemies: patrol, alert, combat patterns, shots, damage, death, drops and the kill count of sub-quests.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 6: inventory, equipment, shop, reinforce entry, training, coupons and button feedback (jobs 22-25, 27-29).
+// Inventory, equipment, shop, reinforce entry, training, coupons and button feedback.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -85,7 +85,7 @@ public class ItemTests : GameTest
     static GameObject Slot(GameObject screen, int i) { return Child(screen, 1, i); }
     static GameObject Panel(GameObject screen) { return Child(screen, 2); }
 
-    // ----- job 22: inventory tabs, grid and detail -----
+    // ----- inventory tabs, grid and detail -----
 
     [Fact]
     public void Inventory_tabs_list_owned_items_with_levels_and_a_tap_shows_the_detail()
@@ -154,7 +154,7 @@ public class ItemTests : GameTest
         Assert.Null(Child(Panel(screen), 0).GetComponent<TextMesh>().text);
     }
 
-    // ----- job 23: equip -----
+    // ----- equip -----
 
     GameObject dorothy, manager, status, screen, equipButton;
     PlayerController Pc { get { return dorothy.GetComponent<PlayerController>(); } }
@@ -285,7 +285,7 @@ public class ItemTests : GameTest
         Assert.Same(swords[0], Child(manager, 1, 0).GetComponent<SpriteRenderer>().sprite);
     }
 
-    // ----- job 24: shop -----
+    // ----- shop -----
 
     GameObject shop, shopPanel, buy, warningBalloon;
 
@@ -348,7 +348,7 @@ public class ItemTests : GameTest
         Assert.Equal(899, G.dorothyData.Soul);
     }
 
-    // ----- job 25: reinforce entry -----
+    // ----- reinforce entry -----
 
     GameObject reinforceGame, reinforceButton;
 
@@ -393,7 +393,7 @@ public class ItemTests : GameTest
         Assert.False(Panel(reinforce).activeSelf);
     }
 
-    // ----- job 27: training -----
+    // ----- training -----
 
     GameObject statNum, soulCost, result, trainWarning;
     readonly string[] stats = { "Str", "Dex", "Helth", "Stamina" };
@@ -486,7 +486,7 @@ public class ItemTests : GameTest
         Assert.True(UnityHost.StepUntil(() => !result.activeSelf, 60));
     }
 
-    // ----- job 28: coupons -----
+    // ----- coupons -----
 
     GameObject couponPanel, couponWarning;
 
@@ -559,7 +559,7 @@ public class ItemTests : GameTest
         Assert.Equal("INDIGAMES703", Child(couponPanel, 2).GetComponent<coupon_input>()._text);
     }
 
-    // ----- job 29: button feedback -----
+    // ----- button feedback -----
 
     GameObject soundManager;
 

@@ -1,4 +1,4 @@
-// Map objects (issue 10): traps, carriers, keys and doors, levers and jails, chests, ambient effects.
+// Map objects: traps, carriers, keys and doors, levers and jails, chests, ambient effects.
 using System;
 using Spine.Unity;
 using UnityEngine;

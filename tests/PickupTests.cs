@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 4: potion, healing spring, pick-ups, game-over menu and town arrival.</summary>
+/// <summary>Potion, healing spring, pick-ups, game-over menu and town arrival.</summary>
 public class PickupTests : GameTest
 {
     static string Scene() { return SceneManager.GetActiveScene().name; }

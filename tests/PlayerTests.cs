@@ -1,4 +1,4 @@
-// Dorothy's controls, combat, damage and HP/SP bars (jobs 9-12), through touch_manager, the hitboxes and PlayerController.
+// Dorothy's controls, combat, damage and HP/SP bars, through touch_manager, the hitboxes and PlayerController.
 using GlobalMember;
 using Spine.Unity;
 using UnityEngine;

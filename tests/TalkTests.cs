@@ -1,4 +1,4 @@
-// NPC talk, story talks, quests, the tutorial and the pop-up panels (issue 5).
+// NPC talk, story talks, quests, the tutorial and the pop-up panels.
 using System;
 using System.Linq;
 using Com.LuisPedroFonseca.ProCamera2D;
@@ -144,7 +144,7 @@ public class TalkTests : GameTest
 
     static DorothyData Saved() { return JsonUtility.FromJson<DorothyData>(PlayerPrefs.GetString("dorothydata_0")); }
 
-    // ----- jobs -----
+    // ----- talks, quests, the tutorial and the panels -----
 
     [Theory]
     [InlineData("chief", 1, -8f)]
