@@ -33,7 +33,7 @@ public class elevator : MonoBehaviour {
     void Start()
     {
         //스파인 이벤트 함수
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
 
         // When map_pm is between -50 and 0 (exclusive), the elevator starts at the far end and the
         // next direction is flipped, so it is placed where the player arrives from.

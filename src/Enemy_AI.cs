@@ -102,7 +102,7 @@ public class Enemy_AI : MonoBehaviour
             }
         }
 
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
     void OnDisable()
     {

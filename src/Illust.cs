@@ -24,37 +24,37 @@ public class Illust : MonoBehaviour
 		switch (npc_num)
 		{
 		case 0:
-			base.transform.localPosition = new Vector3(3.37f, -5.85f, -0.5f);
+			transform.localPosition = new Vector3(3.37f, -5.85f, -0.5f);
 			break;
 		case 1:
-			base.transform.localPosition = new Vector3(3.37f, -8f, -0.5f);
+			transform.localPosition = new Vector3(3.37f, -8f, -0.5f);
 			break;
 		case 2:
-			base.transform.localPosition = new Vector3(3.5f, -8.7f, -0.5f);
+			transform.localPosition = new Vector3(3.5f, -8.7f, -0.5f);
 			break;
 		case 3:
-			base.transform.localPosition = new Vector3(3.8f, -7f, -0.5f);
+			transform.localPosition = new Vector3(3.8f, -7f, -0.5f);
 			break;
 		case 4:
-			base.transform.localPosition = new Vector3(3.37f, -8.5f, -0.5f);
+			transform.localPosition = new Vector3(3.37f, -8.5f, -0.5f);
 			break;
 		case 5:
-			base.transform.localPosition = new Vector3(3.82f, -7.75f, -0.5f);
+			transform.localPosition = new Vector3(3.82f, -7.75f, -0.5f);
 			break;
 		case 6:
-			base.transform.localPosition = new Vector3(4.24f, -8.57f, -0.5f);
+			transform.localPosition = new Vector3(4.24f, -8.57f, -0.5f);
 			break;
 		case 7:
-			base.transform.localPosition = new Vector3(3.86f, -7.81f, -0.5f);
+			transform.localPosition = new Vector3(3.86f, -7.81f, -0.5f);
 			break;
 		case 8:
-			base.transform.localPosition = new Vector3(4.08f, -7.81f, -0.5f);
+			transform.localPosition = new Vector3(4.08f, -7.81f, -0.5f);
 			break;
 		case 9:
-			base.transform.localPosition = new Vector3(3.61f, -2.86f, -0.5f);
+			transform.localPosition = new Vector3(3.61f, -2.86f, -0.5f);
 			break;
 		case 11:
-			base.transform.localPosition = new Vector3(3.92f, -7.81f, -0.5f);
+			transform.localPosition = new Vector3(3.92f, -7.81f, -0.5f);
 			break;
 		}
 	}

@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour
 
     void Start()
     {
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
 
         _weapon_hitbox.GetComponent<Collider2D>().enabled = false;
         _guard_hitbox.GetComponent<Collider2D>().enabled = false;

@@ -37,7 +37,7 @@ public class Treasure_Box : MonoBehaviour {
     //스파인 이벤트 함수
     void Start()
     {
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
     //스파인 이벤트 함수
     private void OnEvent(Spine.TrackEntry trackEntry, Spine.Event e)

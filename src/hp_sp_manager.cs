@@ -23,7 +23,7 @@ public class hp_sp_manager : MonoBehaviour
 		basis_sp = 20f;
 		// Captured once, before the first resize, so later calls offset the end piece from its
 		// original spot rather than adding up.
-		bar_back = base.transform.GetChild(2).localPosition;
+		bar_back = transform.GetChild(2).localPosition;
 		trans_bar();
 	}
 
@@ -46,27 +46,27 @@ public class hp_sp_manager : MonoBehaviour
 			current_hp += 9f;
 		}
 		// Any object with another name is treated as the stamina bar.
-		if (base.transform.name == "hp_bar_manager")
+		if (transform.name == "hp_bar_manager")
 		{
 			// Offset is half the 0.86 width per unit of extra scale. With Health 5, hp is 65, so
 			// scale is 1.3, the fill shifts 0.129 and the end piece moves 0.258.
-			base.transform.GetChild(1).localPosition = new Vector3((current_hp - basis_hp) / basis_hp * 0.43f, 0f, 0f);
-			base.transform.GetChild(1).localScale = new Vector3(current_hp / basis_hp, 1f, 1f);
-			base.transform.GetChild(2).localPosition = new Vector3(bar_back.x + (current_hp - basis_hp) / basis_hp * 0.86f, 0f, 0f);
-			base.transform.GetChild(3).localPosition = new Vector3((current_hp - basis_hp) / basis_hp * 0.43f, 0f, -0.1f);
-			base.transform.GetChild(3).localScale = new Vector3(current_hp / basis_hp, 1f, 1f);
-			base.transform.GetChild(3).gameObject.GetComponent<hp_sp>().hp_Max_scale = current_hp / basis_hp;
-			base.transform.GetChild(3).gameObject.GetComponent<hp_sp>().x = (current_hp - basis_hp) / basis_hp * 0.43f;
+			transform.GetChild(1).localPosition = new Vector3((current_hp - basis_hp) / basis_hp * 0.43f, 0f, 0f);
+			transform.GetChild(1).localScale = new Vector3(current_hp / basis_hp, 1f, 1f);
+			transform.GetChild(2).localPosition = new Vector3(bar_back.x + (current_hp - basis_hp) / basis_hp * 0.86f, 0f, 0f);
+			transform.GetChild(3).localPosition = new Vector3((current_hp - basis_hp) / basis_hp * 0.43f, 0f, -0.1f);
+			transform.GetChild(3).localScale = new Vector3(current_hp / basis_hp, 1f, 1f);
+			transform.GetChild(3).gameObject.GetComponent<hp_sp>().hp_Max_scale = current_hp / basis_hp;
+			transform.GetChild(3).gameObject.GetComponent<hp_sp>().x = (current_hp - basis_hp) / basis_hp * 0.43f;
 		}
 		else
 		{
-			base.transform.GetChild(1).localPosition = new Vector3((current_sp - basis_sp) / basis_sp * 0.43f, 0f, 0f);
-			base.transform.GetChild(1).localScale = new Vector3(current_sp / basis_sp, 1f, 1f);
-			base.transform.GetChild(2).localPosition = new Vector3(bar_back.x + (current_sp - basis_sp) / basis_sp * 0.86f, 0f, 0f);
-			base.transform.GetChild(3).localPosition = new Vector3((current_sp - basis_sp) / basis_sp * 0.43f, 0f, -0.1f);
-			base.transform.GetChild(3).localScale = new Vector3(current_sp / basis_sp, 1f, 1f);
-			base.transform.GetChild(3).gameObject.GetComponent<hp_sp>().sp_Max_scale = current_sp / basis_sp;
-			base.transform.GetChild(3).gameObject.GetComponent<hp_sp>().x = (current_sp - basis_sp) / basis_sp * 0.43f;
+			transform.GetChild(1).localPosition = new Vector3((current_sp - basis_sp) / basis_sp * 0.43f, 0f, 0f);
+			transform.GetChild(1).localScale = new Vector3(current_sp / basis_sp, 1f, 1f);
+			transform.GetChild(2).localPosition = new Vector3(bar_back.x + (current_sp - basis_sp) / basis_sp * 0.86f, 0f, 0f);
+			transform.GetChild(3).localPosition = new Vector3((current_sp - basis_sp) / basis_sp * 0.43f, 0f, -0.1f);
+			transform.GetChild(3).localScale = new Vector3(current_sp / basis_sp, 1f, 1f);
+			transform.GetChild(3).gameObject.GetComponent<hp_sp>().sp_Max_scale = current_sp / basis_sp;
+			transform.GetChild(3).gameObject.GetComponent<hp_sp>().x = (current_sp - basis_sp) / basis_sp * 0.43f;
 		}
 	}
 }

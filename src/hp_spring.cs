@@ -22,7 +22,7 @@ public class hp_spring : MonoBehaviour {
         // Overwrites any Inspector value; an object named "potion_num" must exist or the trigger
         // throws.
         _potion_num = GameObject.Find("potion_num");
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
 
     //스파인 이벤트 함수

@@ -18,7 +18,7 @@ public class iron_spike : MonoBehaviour {
     void Start()
     {
         //스파인 이벤트 함수
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
 
     //스파인 이벤트 함수

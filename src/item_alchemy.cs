@@ -22,23 +22,23 @@ public class item_alchemy : MonoBehaviour
 			soul_check();
 		}
 		// The menu closes whatever the item kind or result.
-		base.transform.parent.gameObject.SetActive(value: false);
+		transform.parent.gameObject.SetActive(false);
 	}
 
 	private void soul_check()
 	{
 		if (reinforce_num > 4)
 		{
-			_max_balloon.SetActive(value: true);
+			_max_balloon.SetActive(true);
 		}
 		else if (GlobalMember.Global.dorothyData.Soul >= (reinforce_num + 1) * 500)
 		{
-			_alchemy.SetActive(value: true);
+			_alchemy.SetActive(true);
 			_camera.GetComponent<Camera_init>().BGM_trans(2);
 		}
 		else
 		{
-			base.transform.parent.parent.GetChild(3).gameObject.SetActive(value: true);
+			transform.parent.parent.GetChild(3).gameObject.SetActive(true);
 		}
 	}
 }

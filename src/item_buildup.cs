@@ -14,7 +14,7 @@ public class item_buildup : MonoBehaviour
 
 	private void Awake()
 	{
-		textmesh = base.gameObject.GetComponent<TextMesh>();
+		textmesh = gameObject.GetComponent<TextMesh>();
 	}
 
 	public void init()
@@ -23,7 +23,7 @@ public class item_buildup : MonoBehaviour
 		// The shadow label is cleared only once the tutorial value is non-zero.
 		if (GlobalMember.Global.dorothyData.tutorial != 0)
 		{
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(null);
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(null);
 		}
 	}
 
@@ -39,13 +39,13 @@ public class item_buildup : MonoBehaviour
 			text.AppendFormat("{0:D}", num);
 			textmesh.text = text.ToString();
 			// Child 0 mirrors the main text as a shadow, so both must get the same string.
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
 		}
 		else
 		{
 			text.Remove(0, text.Length);
 			textmesh.text = text.ToString();
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
 		}
 	}
 
@@ -57,21 +57,21 @@ public class item_buildup : MonoBehaviour
 			text.Append("+");
 			text.AppendFormat("{0:D}", num);
 			textmesh.text = text.ToString();
-			base.transform.localPosition = new Vector3(0f, 0f, -0.03f);
-			base.transform.localScale = new Vector3(0.04f, 0.04f, 1f);
+			transform.localPosition = new Vector3(0f, 0f, -0.03f);
+			transform.localScale = new Vector3(0.04f, 0.04f, 1f);
 			textmesh.anchor = TextAnchor.MiddleCenter;
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(0);
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(0);
 		}
 		else
 		{
 			text.Remove(0, text.Length);
 			textmesh.text = text.ToString();
-			base.transform.localPosition = new Vector3(0f, 0f, -0.03f);
-			base.transform.localScale = new Vector3(0.04f, 0.04f, 1f);
+			transform.localPosition = new Vector3(0f, 0f, -0.03f);
+			transform.localScale = new Vector3(0.04f, 0.04f, 1f);
 			textmesh.anchor = TextAnchor.MiddleCenter;
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(0);
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(0);
 		}
 	}
 
@@ -85,11 +85,11 @@ public class item_buildup : MonoBehaviour
 			text.Remove(0, text.Length);
 			text.AppendFormat("{0:D}", num);
 			textmesh.text = text.ToString();
-			base.transform.localPosition = new Vector3(0.6f, -0.5f, -0.03f);
-			base.transform.localScale = new Vector3(0.035f, 0.035f, 1f);
+			transform.localPosition = new Vector3(0.6f, -0.5f, -0.03f);
+			transform.localScale = new Vector3(0.035f, 0.035f, 1f);
 			textmesh.anchor = TextAnchor.MiddleRight;
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
-			base.transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(1);
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_text(text.ToString());
+			transform.GetChild(0).gameObject.GetComponent<text_shadow>().trans_Anchor(1);
 		}
 	}
 }

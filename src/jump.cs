@@ -13,7 +13,7 @@ public class jump : MonoBehaviour {
 
     void Start()
     {
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
 
     //점프 애니메이션 실행

@@ -36,7 +36,7 @@ public class key_get : MonoBehaviour {
 
     void Start()
     {
-        skeletonAnimation.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(OnEvent);
+        skeletonAnimation.state.Event += OnEvent;
     }
 
     //스파인 이벤트 함수
