@@ -1593,8 +1593,8 @@ public class Enemy_AI : MonoBehaviour
             this.transform.localScale = new Vector3(-HorizontalMotion * scale, scale, 1);
             disx = dorothy_x - this.transform.localPosition.x;
             disy = (dorothy_y + 0.5f) - this.transform.localPosition.y;
-            unitx = (float)Math.Abs(disx) / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
-            unity = disy / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
+            unitx = Math.Abs(disx) / (Math.Abs(disx) + Math.Abs(disy));
+            unity = disy / (Math.Abs(disx) + Math.Abs(disy));
 
             MoveSpeed_y = MoveSpeed * unity;
             MoveSpeed *= unitx;
@@ -1636,8 +1636,8 @@ public class Enemy_AI : MonoBehaviour
         this.transform.localScale = new Vector3(-HorizontalMotion * scale, scale, 1);
         disx = dorothy_x - this.transform.localPosition.x;
         disy = dorothy_y - this.transform.localPosition.y;
-        unitx = (float)Math.Abs(disx) / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
-        unity = disy / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
+        unitx = Math.Abs(disx) / (Math.Abs(disx) + Math.Abs(disy));
+        unity = disy / (Math.Abs(disx) + Math.Abs(disy));
 
         MoveSpeed_y = MoveSpeed * unity;
         MoveSpeed *= unitx;
@@ -1706,8 +1706,8 @@ public class Enemy_AI : MonoBehaviour
         this.transform.localScale = new Vector3(-HorizontalMotion * scale, scale, 1);
         disx = dorothy_x - this.transform.localPosition.x;
         disy = dorothy_y - this.transform.localPosition.y;
-        unitx = (float)Math.Abs(disx) / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
-        unity = disy / ((float)Math.Abs(disx) + (float)Math.Abs(disy));
+        unitx = Math.Abs(disx) / (Math.Abs(disx) + Math.Abs(disy));
+        unity = disy / (Math.Abs(disx) + Math.Abs(disy));
 
         MoveSpeed_y = MoveSpeed * unity;
         MoveSpeed *= unitx;
@@ -1799,7 +1799,7 @@ public class Enemy_AI : MonoBehaviour
         {
             HorizontalMotion = 1;
         }
-        this.transform.localScale = new Vector3(HorizontalMotion * scale, 1 * scale, 1);
+        this.transform.localScale = new Vector3(HorizontalMotion * scale, scale, 1);
         if (Math.Abs(dorothy_x - this.transform.localPosition.x) > 8)
         {
             monster_ad_speed();

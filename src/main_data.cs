@@ -90,7 +90,7 @@ public class main_data : MonoBehaviour
         GlobalMember.Global.save_map_num = GlobalMember.Global.map_num;
         GlobalMember.Global.save_stage_num = GlobalMember.Global.stage_num;
         // The camera sits at the save point with z = -10, behind the 2D scene.
-        GlobalMember.Global.save_camera = new Vector3(GlobalMember.Global.save_point.x, GlobalMember.Global.save_point.y, 0.0f - 10f);
+        GlobalMember.Global.save_camera = new Vector3(GlobalMember.Global.save_point.x, GlobalMember.Global.save_point.y, -10f);
         GlobalMember.Global.dorothy_next = GlobalMember.Global.save_point;
         GlobalMember.Global.camera_next = GlobalMember.Global.save_camera;
 
@@ -388,7 +388,7 @@ public class main_data : MonoBehaviour
     {
         // Default spawn and camera position, used unless a save point overrides them.
         GlobalMember.Global.dorothy_next = new Vector3(-4.0f, -2.05f, -0.3f);
-        GlobalMember.Global.camera_next = new Vector3(0.0f, 0.0f, 0.0f - 10.0f);
+        GlobalMember.Global.camera_next = new Vector3(0.0f, 0.0f, -10.0f);
 
         GlobalMember.Global.dorothy_hor = 1;
 
