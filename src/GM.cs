@@ -29,38 +29,38 @@ public class GM : MonoBehaviour
         int sum = 12;
       
         GlobalMember.Global.dorothyData.Str = 1;
-        int text = UnityEngine.Random.Range(1, 6);
+        int stat = UnityEngine.Random.Range(1, 6);
         
-        GlobalMember.Global.dorothyData.Str = text;
-        sum -= text;
+        GlobalMember.Global.dorothyData.Str = stat;
+        sum -= stat;
 
-         text = UnityEngine.Random.Range(1, 6);
-        GlobalMember.Global.dorothyData.Dex = text;
-        sum -= text;
+         stat = UnityEngine.Random.Range(1, 6);
+        GlobalMember.Global.dorothyData.Dex = stat;
+        sum -= stat;
 
         // With Str and Dex each 1–5, sum is 2–10; above 5 Health is drawn so that at most 5 remain
         // for Stamina. E.g. sum 8 gives Health 3–5, Stamina 5–3.
         if (sum > 5)
         {
            
-            text= UnityEngine.Random.Range(sum-5, 6);
-            GlobalMember.Global.dorothyData.Health = text;
-            sum -= text;
+            stat= UnityEngine.Random.Range(sum-5, 6);
+            GlobalMember.Global.dorothyData.Health = stat;
+            sum -= stat;
         }
         else
         {
            
              // Range's upper bound is exclusive, so Health is 1..sum-1 and Stamina is at least 1.
              // E.g. sum 4 gives Health 1–3.
-             text = UnityEngine.Random.Range(1, sum);
+             stat = UnityEngine.Random.Range(1, sum);
             
-            GlobalMember.Global.dorothyData.Health = text;
-            sum -= text;
+            GlobalMember.Global.dorothyData.Health = stat;
+            sum -= stat;
         }
-        text = sum;
+        stat = sum;
        
-        GlobalMember.Global.dorothyData.Stamina = text;
-        sum -= text;
+        GlobalMember.Global.dorothyData.Stamina = stat;
+        sum -= stat;
 
         GlobalMember.Global.dorothyData.Soul = 0;
         GlobalMember.Global.dorothyData.Time = 0;
