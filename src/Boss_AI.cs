@@ -23,16 +23,6 @@ public class Boss_AI : MonoBehaviour {
 
 	float scale,attack_dis,attack_tum_time;
 
-	static Dictionary<string, int> boss_table_a;
-
-	static Dictionary<string, int> boss_table_b;
-
-	static Dictionary<string, int> boss_table_c;
-
-	static Dictionary<string, int> boss_table_d;
-		
-	static Dictionary<string, int> boss_table_e;
-
 	//스탯 관련
 	int reinforce_stone_max;
 	int[] item_kind = new int[2];

@@ -9,7 +9,6 @@ using UnityEngine.SceneManagement;
 public class backbutton : MonoBehaviour
 {
     private bool backbool = false;
-    static Dictionary<string, int> ot = new Dictionary<string, int>();
     /// <summary>
     /// The array is created with 8 slots, but the handlers below read index 8, so the Inspector
     /// must supply at least nine entries or those branches throw IndexOutOfRangeException.

@@ -13,7 +13,6 @@ public class item_infor : MonoBehaviour
     public Sprite[] cloth = new Sprite[31];
     public Sprite[] accessory = new Sprite[20];
     public Sprite[] other = new Sprite[9];
-    static Dictionary<string, int> po;
 
     private string[] infor_text = new string[4];
 

@@ -7,11 +7,6 @@ using UnityEngine;
 public class trap_hit_box : MonoBehaviour {
     public int Damage;
 
-    /// <summary>
-    /// Declared but not read in the code shown.
-    /// </summary>
-    private static Dictionary<string, int> pb;
-
     private void Awake()
     {
         Damage_select();
