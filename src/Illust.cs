@@ -19,7 +19,7 @@ public class Illust : MonoBehaviour
 	{
 		skeletonAnimation.skeletonDataAsset = skeletonData[npc_num];
 		// Rebuilds the skeleton so the newly assigned data asset takes effect.
-		skeletonAnimation.Initialize(initialSkin: true);
+		skeletonAnimation.Initialize(true);
 		// Index 10 has no case, so the art keeps its previous position.
 		switch (npc_num)
 		{

@@ -74,7 +74,7 @@ namespace Spine.Unity
             set { if (value != AnimationName) state.SetAnimation(0, value, loop); }
         }
         /// <summary>Rebuilds the skeleton from the data asset: a fresh state (handlers are kept) and skeleton.</summary>
-        public void Initialize(bool overwrite = false, bool initialSkin = false) { state.ClearTracks(); skeleton = new Skeleton(); }
+        public void Initialize(bool overwrite) { state.ClearTracks(); skeleton = new Skeleton(); }
     }
 
     public static class SkeletonExtensions
