@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Spine.Unity;
 using Spine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Drives every boss from one component, branching on the GameObject name. Spine animation events
